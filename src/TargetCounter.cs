@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[AddComponentMenu("Mibelio/T/Target Counter C#")]
+public class TargetCounter : MonoBehaviour 
+{
+	public int TargetQuantity;
+	public int CurrentQuantity;
+}
