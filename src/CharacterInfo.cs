@@ -161,7 +161,7 @@ public class CharacterInfo : MonoBehaviour {
 						foreach(ParadoxMonitor monitor in MonitorsFrenesi) {
                         	// The match is by weapon name, so renaming a slot through
                         	// SetWeaponName changes which monitors react.
-                        	if (monitor.paradoxType == ParadoxMonitor.ParadoxesTypes.weapon && monitor.paradoxName == Weapons[Id].Name ) {
+                        	if (monitor.paradoxType == ParadoxMonitor.ParadoxType.OutOfAmmo && monitor.paradoxName == Weapons[Id].Name ) {
 								monitor.OnSpecialEvent();
 							}
 						}

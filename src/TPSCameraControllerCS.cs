@@ -15,6 +15,12 @@ public class TPSCameraControllerCS : MonoBehaviour
 	//Declare Camera modes. We have three currently based on popular games on the PC
 	public int Mode = 1;
 
+	// Mode values; Platform is the platform-game camera, which leaves the cursor free.
+	public class _Modes
+	{
+		public const int Platform = 2;
+	}
+
 	//To control the Camera X rotation
 	public float LastDirection = 0;
 
