@@ -112,7 +112,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static HashSet<string> held = new HashSet<string>();
-		static HashSet<string> heldLastFrame = new HashSet<string>();
+		static HashSet<string> pressed = new HashSet<string>();
 		static HashSet<string> down = new HashSet<string>();
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static bool cleared;
@@ -153,7 +153,10 @@ namespace UnityEngine
 		{
 			if (isHeld)
 			{
-				held.Add(name);
+				if (held.Add(name))
+				{
+					pressed.Add(name);
+				}
 			}
 			else
 			{
@@ -163,15 +166,8 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			down.Clear();
-			foreach (string name in held)
-			{
-				if (!heldLastFrame.Contains(name))
-				{
-					down.Add(name);
-				}
-			}
-			heldLastFrame = new HashSet<string>(held);
+			down = pressed;
+			pressed = new HashSet<string>();
 			typed = typedNext;
 			typedNext = string.Empty;
 			cleared = false;
@@ -180,7 +176,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			held.Clear();
-			heldLastFrame.Clear();
+			pressed.Clear();
 			down.Clear();
 			axes.Clear();
 			typed = typedNext = string.Empty;

@@ -320,7 +320,7 @@ namespace UnityEngine
 
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
 		{
-			return GUI.Record("Toggle", Next(TextWidth(text) + 12f, 20f), text, null, true, out _) ? !value : value;
+			return GUI.Record(value ? "Toggle(on)" : "Toggle(off)", Next(TextWidth(text) + 12f, 20f), text, null, true, out _) ? !value : value;
 		}
 
 		public static int Toolbar(int selected, string[] texts, GUIStyle style, params GUILayoutOption[] options)
