@@ -487,7 +487,7 @@ public class CAventura: MonoBehaviour
 
         // Next, see if the player is a guest.
         // If he is, call showSignInBox() to get him to sign in
-        string gameObjectName = "CAventura";
+        string gameObjectName = "Game";
 		
         // The guest flag comes back later through GetReturnValue as "isGuest|true" or
         // "isGuest|false".

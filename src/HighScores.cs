@@ -115,7 +115,8 @@ public class HighScores : MonoBehaviour
 					break;
 					case ScoreType.stMoney:
 						MoneyHighScore = HighScoreString;
-
+						// The chain is over: show the table the menu is on.
+						HighScoreString = new string[] { TimeHighScore, KillsHighScore, CollectHighScore, MoneyHighScore }[(int)guiScoreType];
 					break;
 				}
 				

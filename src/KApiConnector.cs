@@ -17,14 +17,14 @@ public class KApiConnector : MonoBehaviour {
 	public bool isGuest = true;
 	public bool isKongregate;
 	/// <summary>
-	/// Asks the page to call OnKongregateAPILoaded on the object named InGameGUIcs; if
+	/// Asks the page to call OnKongregateAPILoaded on the object named KApiConnector; if
 	/// kongregateUnitySupport is undefined, nothing happens.
 	/// </summary>
 	void Start () {
 		//load JavaScript functions for Unity to use.
 		Application.ExternalEval(
 	    "if(typeof(kongregateUnitySupport) != 'undefined') {" +
-	    " kongregateUnitySupport.initAPI('InGameGUIcs', 'OnKongregateAPILoaded');"+
+	    " kongregateUnitySupport.initAPI('KApiConnector', 'OnKongregateAPILoaded');"+
 	    "}");
 
 	}

@@ -6,6 +6,7 @@
 //   axis NAME V   sets an input axis until changed
 //   type TEXT     text typed in the next frame
 //   step N        runs N frames (a bare number does the same)
+//   send OBJECT METHOD VALUE   the web page's reply: a SendMessage to the named object
 using System;
 using UnityEngine;
 
@@ -56,6 +57,11 @@ public static class Program
 					break;
 				case "type":
 					Input.inputString = words.Length > 1 ? line.Trim().Substring(5) : string.Empty;
+					Engine.Step();
+					break;
+				case "send":
+					string[] reply = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+					GameObject.Find(reply[1]).SendMessage(reply[2], reply.Length > 3 ? reply[3] : string.Empty);
 					Engine.Step();
 					break;
 				case "step":
