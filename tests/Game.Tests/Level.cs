@@ -1,0 +1,122 @@
+using System;
+using UnityEngine;
+
+// Act 1's level as its scene would hold it: root, ground, spawn point, player, camera, the in-game
+// GUI and the bullet templates CAventura holds. Entered from the main menu as a player does.
+static class Level
+{
+	public static TPSPlayerCharacterCS Player;
+	public static TPSCameraControllerCS Camera;
+
+	public static CAventura Enter(Action extra = null)
+	{
+		CAventura game = Play.Start();
+		Engine.RegisterLevel("Nivel1", () =>
+		{
+			Build(game);
+			if (extra != null)
+			{
+				extra();
+			}
+		});
+		Play.Click("ButtonPlay");
+		Engine.Step(110);
+		return game;
+	}
+
+	public static GameObject Box(string name, Vector3 position, Vector3 size)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.position = position;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = size;
+		return g;
+	}
+
+	public static AnimationClip Clip(Animation animation, string name, float length, WrapMode wrap = WrapMode.Once)
+	{
+		AnimationClip clip = new AnimationClip(name, length) { wrapMode = wrap };
+		animation.AddClip(clip, name);
+		return clip;
+	}
+
+	public static AudioSource Sound(GameObject g, string clip)
+	{
+		AudioSource source = (AudioSource)g.AddComponent(typeof(AudioSource));
+		source.clip = new AudioClip(clip, 1f);
+		return source;
+	}
+
+	public static GameObject Prefab(string name, params Type[] components)
+	{
+		GameObject g = Engine.Prefab(name);
+		foreach (Type t in components)
+		{
+			g.AddComponent(t);
+		}
+		return g;
+	}
+
+	static GameObject Bullet(string name)
+	{
+		GameObject g = Prefab(name, typeof(Rigidbody), typeof(SphereCollider), typeof(BulletCollisionMonitorCS));
+		g.rigidbody.useGravity = false;
+		g.collider.isTrigger = true;
+		return g;
+	}
+
+	static void Build(CAventura game)
+	{
+		new GameObject("Nivel1");
+		GameObject ground = Box("Ground", new Vector3(0, -5, 0), new Vector3(4000, 10, 4000));
+		ground.tag = "WorldSpawn";
+		ground.layer = 8;
+		GameObject spawn = new GameObject("PlayerSpawn");
+		spawn.tag = "PlayerSpawn";
+		spawn.transform.position = new Vector3(0, 0, 100);
+		spawn.AddComponent(typeof(PlayerLocator));
+
+		GameObject p = new GameObject("Player");
+		p.tag = "Player";
+		CharacterController body = (CharacterController)p.AddComponent(typeof(CharacterController));
+		body.center = new Vector3(0, 10, 0);
+		body.radius = 5;
+		body.height = 20;
+		Animation animation = (Animation)p.AddComponent(typeof(Animation));
+		foreach (string loop in new[] { "wcidle", "wcwalk", "wctrote", "wcrun" })
+		{
+			Clip(animation, loop, 1f, WrapMode.Loop);
+		}
+		Clip(animation, "wcjump", 1.1f);
+		Clip(animation, "wcfire1", 1.4f);
+		Clip(animation, "wcpick", 1.4f);
+		GameObject shield = new GameObject("Shield");
+		shield.transform.parent = p.transform;
+		shield.active = false;
+		GameObject attach = new GameObject("CameraAttach");
+		attach.tag = "CameraAttach";
+		attach.transform.parent = p.transform;
+		attach.transform.localPosition = new Vector3(0, 15, 0);
+		Player = (TPSPlayerCharacterCS)p.AddComponent(typeof(TPSPlayerCharacterCS));
+		Player.StepsAudio = Sound(p, "steps");
+		Player.StepsAudio.loop = true;
+		Player.WalkClip = Player.StepsAudio.clip;
+		Player.RunClip = new AudioClip("run", 1f);
+		Player.Icon = Scenes.Blank("PlayerIcon");
+		Player.SelfProtectShield = shield;
+
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0, 40, 20);
+		cam.AddComponent(typeof(UnityEngine.Camera));
+		Camera = (TPSCameraControllerCS)cam.AddComponent(typeof(TPSCameraControllerCS));
+		((FadeoutLineOfSightCS)cam.AddComponent(typeof(FadeoutLineOfSightCS))).target = attach.transform;
+
+		Scenes.Gui().PlayerInstance = Player;
+		game.VientoBulletTemplate = Bullet("VientoBullet");
+		game.FuegoBulletTemplate = Bullet("FuegoBullet");
+		game.TruenoBulletTemplate = Bullet("TruenoBullet");
+		game.VientoEndingTemplate = Prefab("VientoEnding");
+		game.FuegoEndingTemplate = Prefab("FuegoEnding");
+		game.TruenoEndingTemplate = Prefab("TruenoEnding");
+	}
+}
