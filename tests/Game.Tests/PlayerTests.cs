@@ -120,6 +120,13 @@ public class CombatTests
 		Assert.Equal(2, info.CurrentWeapon);
 		Assert.Equal(5f, info.GetWeaponCharge(2));
 		Assert.True(Bullets() <= before);
+
+		Engine.Step(40);
+		Input.mousePosition = new Vector3(300, 150, 0);
+		Input.SetMouseButton(0, true);
+		Engine.Step();
+		Input.SetMouseButton(0, false);
+		Assert.True(Level.Player.animation.IsPlaying("wcfire1"));
 	}
 
 	[Fact]
