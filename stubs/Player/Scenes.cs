@@ -44,7 +44,7 @@ public static class Scenes
 		aventura.Acts = new CAventura.Acto_c[ObjectivesPerAct.Length];
 		for (int a = 0; a < ObjectivesPerAct.Length; a++)
 		{
-			aventura.Acts[a] = new CAventura.Acto_c { Ordinal = a, Objetivos = new CAventura.Objetivo_c[ObjectivesPerAct[a]], PlayerScore = new CAventura.PlayerScore_c() };
+			aventura.Acts[a] = new CAventura.Acto_c { Ordinal = a, Denominacion = string.Empty, Descripcion = string.Empty, Objetivos = new CAventura.Objetivo_c[ObjectivesPerAct[a]], PlayerScore = new CAventura.PlayerScore_c() };
 			for (int o = 0; o < ObjectivesPerAct[a]; o++)
 			{
 				aventura.Acts[a].Objetivos[o] = Objective();
@@ -64,7 +64,8 @@ public static class Scenes
 
 	public static CAventura.Objetivo_c Objective()
 	{
-		return new CAventura.Objetivo_c { HablarConData = new CAventura.Objetivo_c.ObjetivoHablarCon_c { Texto = new string[0], Audio = new string[0], InvokeAfter = string.Empty } };
+		CAventura.Objetivo_c.ObjetivoHablarCon_c talk = new CAventura.Objetivo_c.ObjetivoHablarCon_c { Texto = new string[0], Audio = new string[0], TextoPostMortem = string.Empty, AudioPostMortem = string.Empty, InvokeAfter = string.Empty };
+		return new CAventura.Objetivo_c { Descripcion = string.Empty, Cosa = string.Empty, MensajePuzzleIncompleto = string.Empty, HablarConData = talk };
 	}
 
 	// The menu's GUI and the two cameras Utilidades switches.

@@ -24,6 +24,22 @@ static class Level
 		return game;
 	}
 
+	public static CAventura.Objetivo_c Goal(CAventura.TipoDeObjetivo type, string thing, int count)
+	{
+		CAventura.Objetivo_c goal = Scenes.Objective();
+		goal.Tipo = type;
+		goal.Cosa = thing;
+		goal.Cantidad = count;
+		return goal;
+	}
+
+	public static GameObject Trigger(string name, Vector3 position, float size)
+	{
+		GameObject g = Box(name, position, Vector3.one * size);
+		g.collider.isTrigger = true;
+		return g;
+	}
+
 	public static GameObject Box(string name, Vector3 position, Vector3 size)
 	{
 		GameObject g = new GameObject(name);
@@ -64,9 +80,9 @@ static class Level
 		return g;
 	}
 
-	static void Build(CAventura game)
+	public static void Build(CAventura game)
 	{
-		new GameObject("Nivel1");
+		new GameObject("Nivel" + game.NumeroActo);
 		GameObject ground = Box("Ground", new Vector3(0, -5, 0), new Vector3(4000, 10, 4000));
 		ground.tag = "WorldSpawn";
 		ground.layer = 8;
@@ -92,6 +108,13 @@ static class Level
 		GameObject shield = new GameObject("Shield");
 		shield.transform.parent = p.transform;
 		shield.active = false;
+		GameObject hand = new GameObject("LeftHand");
+		hand.tag = "PlayerLeftHand";
+		hand.transform.parent = p.transform;
+		GameObject legs = new GameObject("Legs");
+		legs.tag = "PlayerLegs";
+		legs.transform.parent = p.transform;
+		((Renderer)legs.AddComponent(typeof(SkinnedMeshRenderer))).materials = new Material[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
 		GameObject attach = new GameObject("CameraAttach");
 		attach.tag = "CameraAttach";
 		attach.transform.parent = p.transform;
@@ -112,6 +135,11 @@ static class Level
 		((FadeoutLineOfSightCS)cam.AddComponent(typeof(FadeoutLineOfSightCS))).target = attach.transform;
 
 		Scenes.Gui().PlayerInstance = Player;
+		GameObject fade = new GameObject("FadeoutContainer");
+		fade.AddComponent(typeof(GUITexture));
+		Clip((Animation)fade.AddComponent(typeof(Animation)), "FadeoutTrick", 1f);
+		Clip(fade.animation, "FadeinTrick", 1f);
+		Sound(new GameObject("BackgroundMusic"), "music").loop = true;
 		game.VientoBulletTemplate = Bullet("VientoBullet");
 		game.FuegoBulletTemplate = Bullet("FuegoBullet");
 		game.TruenoBulletTemplate = Bullet("TruenoBullet");

@@ -223,7 +223,7 @@ public class CombatTests
 	[Fact]
 	public void PausePausesTheGameAndPlayResumesIt()
 	{
-		CAventura game = Level.Enter(() => Level.Sound(new GameObject("BackgroundMusic"), "music").loop = true);
+		CAventura game = Level.Enter();
 		AudioSource music = GameObject.Find("BackgroundMusic").audio;
 		Assert.True(music.isPlaying);
 
