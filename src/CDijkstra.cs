@@ -248,9 +248,8 @@ public class CDijkstra
 		} //while CurrNode != NodeSrc
 		
 		if (traceActive) { Debug.Log("DijkstraPathFinding exit second while loop..."); };
-		// The walk stops on reaching NodeSrc without adding it, so it is added here before the
-		// reverse puts the list in source-to-destination order.
-		PathListResult.Add(NodeSrc);
+		// The walk adds NodeSrc as the step that reaches it, so the reverse alone puts the list in
+		// source-to-destination order.
 		PathListResult.Reverse();
 		Solution = PathListResult;
 		if (traceActive) { Debug.Log("exit AsyncDijkstraPathFinding(NodeSrc:=" + NodeSrc + ", NodeDest:=" + NodeDest + ");" ); };

@@ -400,10 +400,9 @@ public class EnemyAI : MonoBehaviour
 	public void GoTo (Vector3 destination, bool doCache)
 	{
 		int currentnodenumber = PathFinder.ScanForNearestNode (gameObject);
-		// The path search runs from the node nearest this enemy to the node nearest the player.
-		// The destination argument is not used here, so fleeing also heads towards the player's
-		// nearest node.
-		int destinationnodenumber = PathFinder.ScanForNearestNode (Target.gameObject);
+		// The path search runs from the node nearest this enemy to the node nearest the
+		// destination.
+		int destinationnodenumber = PathFinder.ScanForNearestNode (destination);
 		StartCoroutine (PathFinder.AsyncDijkstraPathFinding (gameObject, currentnodenumber, destinationnodenumber));
 	}
 

@@ -204,6 +204,10 @@ namespace UnityEngine
 
 		internal static void Awake(Component c)
 		{
+			if (c is AudioSource s && s.playOnAwake && s.enabled)
+			{
+				s.Play();
+			}
 			if (c is MonoBehaviour b && !b.awoken)
 			{
 				b.awoken = true;

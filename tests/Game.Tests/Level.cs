@@ -143,6 +143,15 @@ static class Level
 		game.VientoBulletTemplate = Bullet("VientoBullet");
 		game.FuegoBulletTemplate = Bullet("FuegoBullet");
 		game.TruenoBulletTemplate = Bullet("TruenoBullet");
+		GameObject coin = Prefab("Coin", typeof(Rigidbody), typeof(SphereCollider), typeof(CoinAI));
+		coin.rigidbody.useGravity = false;
+		GameObject spin = new GameObject("CoinMesh");
+		spin.transform.parent = coin.transform;
+		((Animation)spin.AddComponent(typeof(Animation))).clip = new AnimationClip("spin", 1f) { wrapMode = WrapMode.Loop };
+		game.CoinTemplate = coin;
+		game.CoinEndingTemplate = Prefab("CoinEnding");
+		Sound(game.CoinEndingTemplate, "coin");
+		game.FireLineEndingTemplate = Prefab("FireLineEnding");
 		game.VientoEndingTemplate = Prefab("VientoEnding");
 		game.FuegoEndingTemplate = Prefab("FuegoEnding");
 		game.TruenoEndingTemplate = Prefab("TruenoEnding");

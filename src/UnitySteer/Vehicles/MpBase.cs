@@ -29,7 +29,7 @@ namespace UnitySteer.Vehicles
 			reset();
 		}
 
-		private void reset()
+		public override void reset()
 		{
 			base.reset();
 			Speed = 5.0f;
