@@ -72,7 +72,7 @@ static class Level
 		return g;
 	}
 
-	static GameObject Bullet(string name)
+	public static GameObject Bullet(string name)
 	{
 		GameObject g = Prefab(name, typeof(Rigidbody), typeof(SphereCollider), typeof(BulletCollisionMonitorCS));
 		g.rigidbody.useGravity = false;
@@ -152,6 +152,19 @@ static class Level
 		game.CoinEndingTemplate = Prefab("CoinEnding");
 		Sound(game.CoinEndingTemplate, "coin");
 		game.FireLineEndingTemplate = Prefab("FireLineEnding");
+		GameObject wave = Prefab("WaveBullet", typeof(BulletWaveCollisionMonitorCS));
+		GameObject ring = new GameObject("WaveMesh");
+		ring.transform.parent = wave.transform;
+		((MeshFilter)ring.AddComponent(typeof(MeshFilter))).sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(200, 10, 200)) };
+		((BulletWaveCollisionMonitorCS)wave.GetComponent(typeof(BulletWaveCollisionMonitorCS))).WaveMesh = ring;
+		game.WaveBulletTemplate = wave;
+		game.AirBombBulletTemplate = Prefab("AirBomb", typeof(Rigidbody), typeof(SphereCollider), typeof(BulletAirBombCollisionMonitorCS));
+		game.AirBombBulletTemplate.collider.isTrigger = true;
+		game.FireLineBulletTemplate = Bullet("FireLineBullet");
+		UnityEngine.Object.DestroyImmediate(game.FireLineBulletTemplate.GetComponent(typeof(BulletCollisionMonitorCS)));
+		game.FireLineBulletTemplate.AddComponent(typeof(BulletFireLineCollisionMonitorCS));
+		game.WaveEndingTemplate = Prefab("WaveEnding");
+		game.AirBombEndingTemplate = Prefab("AirBombEnding");
 		game.VientoEndingTemplate = Prefab("VientoEnding");
 		game.FuegoEndingTemplate = Prefab("FuegoEnding");
 		game.TruenoEndingTemplate = Prefab("TruenoEnding");
