@@ -30,7 +30,6 @@ public class ObjetoElectrocutable : MonoBehaviour {
 			// The tag is cleared while the effect runs and restored in OnDelete2.
 			oldTag=tag;
 			tag="Untagged";
-			GiveCoin=false;
 			
 			// Only slots 0 to 3 are filled, and the null checks in OnDelete and OnDelete2 skip the
 			// last one.
@@ -126,6 +125,8 @@ public class ObjetoElectrocutable : MonoBehaviour {
 		        	offset=rigidbody.centerOfMass*2;
 		        }
 		        Instantiate(Utilidades.GetAventura().CoinTemplate,transform.position + offset, transform.rotation);
+		        // One coin per prop: later hits give none.
+		        GiveCoin=false;
 		    }
 			
 			// OnDelete stops emission after DestroyDelay and OnDelete2 destroys the bolts one

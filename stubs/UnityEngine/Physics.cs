@@ -364,15 +364,23 @@ namespace UnityEngine
 			return c.attachedRigidbody != null || c is CharacterController;
 		}
 
+		// Each side hears of the other, on the collider's object and on its rigidbody's if that is
+		// another one.
 		static void Report(string message, Collider a, Collider b)
 		{
-			if (a.Live && b.Live)
+			Tell(message, a, b);
+			Tell(message, b, a);
+		}
+
+		static void Tell(string message, Collider self, Collider other)
+		{
+			Rigidbody body = self.attachedRigidbody;
+			foreach (GameObject g in new[] { self.gameObject, body != null && body.gameObject != self.gameObject ? body.gameObject : null })
 			{
-				Engine.Guard(() => a.gameObject.SendMessage(message, b, SendMessageOptions.DontRequireReceiver));
-			}
-			if (a.Live && b.Live)
-			{
-				Engine.Guard(() => b.gameObject.SendMessage(message, a, SendMessageOptions.DontRequireReceiver));
+				if (g != null && self.Live && other.Live)
+				{
+					Engine.Guard(() => g.SendMessage(message, other, SendMessageOptions.DontRequireReceiver));
+				}
 			}
 		}
 
