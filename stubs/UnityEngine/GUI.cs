@@ -16,6 +16,7 @@ namespace UnityEngine
 		public Rect rect;
 		public string text;
 		public string style;
+		public Matrix4x4 matrix;
 
 		public override string ToString()
 		{
@@ -127,7 +128,7 @@ namespace UnityEngine
 		{
 			Vector2 o = Offset;
 			Rect screen = new Rect(rect.x + o.x, rect.y + o.y, rect.width, rect.height);
-			Engine.Controls.Add(new GuiControl { kind = kind, rect = screen, text = text, style = style == null ? kind.ToLowerInvariant() : style.name });
+			Engine.Controls.Add(new GuiControl { kind = kind, rect = screen, text = text, style = style == null ? kind.ToLowerInvariant() : style.name, matrix = matrix });
 			controlName = nextName;
 			nextName = null;
 			if (clickable && clickPending && screen.Contains(clickPoint))
