@@ -32,7 +32,6 @@ namespace UnityEngine
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 
 		public float this[int index]
 		{
@@ -199,11 +198,6 @@ namespace UnityEngine
 			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
 		}
 
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-
 		// Critically damped spring (Game Programming Gems 4, 1.10); maxSpeed caps the vector's speed.
 		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
 		{
@@ -289,17 +283,9 @@ namespace UnityEngine
 			return new Vector2(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t);
 		}
 
-		public static float Distance(Vector2 a, Vector2 b)
-		{
-			return (a - b).magnitude;
-		}
-
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		public static bool operator ==(Vector2 a, Vector2 b)
 		{
@@ -444,13 +430,6 @@ namespace UnityEngine
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		}
 
-		// Degrees between two rotations.
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return dot > 1f - 1e-6f ? 0f : (float)(Math.Acos(dot) * 2.0 * (180.0 / Math.PI));
-		}
-
 		public static Quaternion LookRotation(Vector3 forward)
 		{
 			return LookRotation(forward, Vector3.up);
@@ -556,18 +535,6 @@ namespace UnityEngine
 			return new Quaternion((float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb), (float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb)).Normalized;
 		}
 
-		// Linear, shortest path, t clamped, normalised.
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f)
-			{
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			}
-			float s = 1f - t;
-			return new Quaternion(a.x * s + b.x * t, a.y * s + b.y * t, a.z * s + b.z * t, a.w * s + b.w * t).Normalized;
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(
@@ -620,7 +587,6 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int value) { return Math.Abs(value); }
@@ -628,40 +594,6 @@ namespace UnityEngine
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-
-		public static float Min(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] < m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
-
-		public static float Max(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -694,10 +626,8 @@ namespace UnityEngine
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
 		// Halves round to even, like Unity.
 		public static float Round(float f) { return (float)Math.Round(f); }
@@ -759,24 +689,12 @@ namespace UnityEngine
 			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
 		}
 
-		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-
 		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
 		{
 			target = current + DeltaAngle(current, target);
 			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
 		}
 
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
-
-		// 1 for zero or positive, -1 for negative.
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 	}
 
 	public struct Color
@@ -804,15 +722,10 @@ namespace UnityEngine
 
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		// Approximate, as four-component vectors.
 		public static bool operator ==(Color x, Color y)
@@ -884,18 +797,7 @@ namespace UnityEngine
 			set { height = value - y; }
 		}
 
-		public Vector2 center
-		{
-			get { return new Vector2(x + width / 2f, y + height / 2f); }
-			set { x = value.x - width / 2f; y = value.y - height / 2f; }
-		}
-
 		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 		}
@@ -931,11 +833,6 @@ namespace UnityEngine
 			return new Rect(rect.x - left, rect.y - top, rect.width + left + right, rect.height + top + bottom);
 		}
 
-		// Shrinks the rect by the offsets.
-		public Rect Remove(Rect rect)
-		{
-			return new Rect(rect.x + left, rect.y + top, rect.width - left - right, rect.height - top - bottom);
-		}
 	}
 
 	// mRC is row R, column C; points are column vectors (M * p).
@@ -945,8 +842,6 @@ namespace UnityEngine
 		public float m10, m11, m12, m13;
 		public float m20, m21, m22, m23;
 		public float m30, m31, m32, m33;
-
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
 
 		public static Matrix4x4 identity
 		{
@@ -991,15 +886,6 @@ namespace UnityEngine
 			return new Vector3(px * pw, py * pw, pz * pw);
 		}
 
-		// Affine transform (ignores the bottom row).
-		public Vector3 MultiplyPoint3x4(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z + m03,
-				m10 * v.x + m11 * v.y + m12 * v.z + m13,
-				m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
 		// Direction only: no translation.
 		public Vector3 MultiplyVector(Vector3 v)
 		{
@@ -1034,53 +920,6 @@ namespace UnityEngine
 			return m;
 		}
 
-		// General 4x4 inverse by 2x2 sub-determinants; a singular matrix gives zero.
-		public Matrix4x4 inverse
-		{
-			get
-			{
-				double a00 = m00, a01 = m01, a02 = m02, a03 = m03;
-				double a10 = m10, a11 = m11, a12 = m12, a13 = m13;
-				double a20 = m20, a21 = m21, a22 = m22, a23 = m23;
-				double a30 = m30, a31 = m31, a32 = m32, a33 = m33;
-				double s0 = a00 * a11 - a10 * a01;
-				double s1 = a00 * a12 - a10 * a02;
-				double s2 = a00 * a13 - a10 * a03;
-				double s3 = a01 * a12 - a11 * a02;
-				double s4 = a01 * a13 - a11 * a03;
-				double s5 = a02 * a13 - a12 * a03;
-				double c5 = a22 * a33 - a32 * a23;
-				double c4 = a21 * a33 - a31 * a23;
-				double c3 = a21 * a32 - a31 * a22;
-				double c2 = a20 * a33 - a30 * a23;
-				double c1 = a20 * a32 - a30 * a22;
-				double c0 = a20 * a31 - a30 * a21;
-				double det = s0 * c5 - s1 * c4 + s2 * c3 + s3 * c2 - s4 * c1 + s5 * c0;
-				if (det == 0.0 || double.IsNaN(det))
-				{
-					return zero;
-				}
-				double k = 1.0 / det;
-				Matrix4x4 b;
-				b.m00 = (float)((a11 * c5 - a12 * c4 + a13 * c3) * k);
-				b.m01 = (float)((-a01 * c5 + a02 * c4 - a03 * c3) * k);
-				b.m02 = (float)((a31 * s5 - a32 * s4 + a33 * s3) * k);
-				b.m03 = (float)((-a21 * s5 + a22 * s4 - a23 * s3) * k);
-				b.m10 = (float)((-a10 * c5 + a12 * c2 - a13 * c1) * k);
-				b.m11 = (float)((a00 * c5 - a02 * c2 + a03 * c1) * k);
-				b.m12 = (float)((-a30 * s5 + a32 * s2 - a33 * s1) * k);
-				b.m13 = (float)((a20 * s5 - a22 * s2 + a23 * s1) * k);
-				b.m20 = (float)((a10 * c4 - a11 * c2 + a13 * c0) * k);
-				b.m21 = (float)((-a00 * c4 + a01 * c2 - a03 * c0) * k);
-				b.m22 = (float)((a30 * s4 - a31 * s2 + a33 * s0) * k);
-				b.m23 = (float)((-a20 * s4 + a21 * s2 - a23 * s0) * k);
-				b.m30 = (float)((-a10 * c3 + a11 * c1 - a12 * c0) * k);
-				b.m31 = (float)((a00 * c3 - a01 * c1 + a02 * c0) * k);
-				b.m32 = (float)((-a30 * s3 + a31 * s1 - a32 * s0) * k);
-				b.m33 = (float)((a20 * s3 - a21 * s1 + a22 * s0) * k);
-				return b;
-			}
-		}
 	}
 
 	public struct Ray
@@ -1192,21 +1031,6 @@ namespace UnityEngine
 				{
 					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
 					if (v.sqrMagnitude <= 1f)
-					{
-						return v;
-					}
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.x * v.x + v.y * v.y <= 1f)
 					{
 						return v;
 					}

@@ -32,11 +32,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return id;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -370,15 +365,6 @@ namespace UnityEngine
 			for (Transform t = transform; t != null; t = t.parent)
 			{
 				Engine.Send(t.gameObject, methodName, null, false);
-			}
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			Engine.Send(this, methodName, value, true);
-			foreach (Transform child in transform.children.ToArray())
-			{
-				child.gameObject.BroadcastMessage(methodName, value, options);
 			}
 		}
 

@@ -94,11 +94,7 @@ public class MenuTests
 	public void PlayLoadsTheFirstLevelAndStartsIt()
 	{
 		CAventura game = Play.Start();
-		Engine.RegisterLevel("Nivel1", () =>
-		{
-			new GameObject("Nivel1");
-			Scenes.Gui();
-		});
+		Engine.RegisterLevel("Nivel1", () => Level.Build(game));
 
 		Play.Click("ButtonPlay");
 
