@@ -11,6 +11,8 @@ static class Play
 	public static CAventura Start(bool keepPrefs = false)
 	{
 		Engine.Reset();
+		Utilidades.SetMenuActiveWhenLoadEndsPosted = false;
+		Utilidades.FadeingText = new Utilidades.FadeingText_t();
 		PlayerPrefs.path = Prefs;
 		if (!keepPrefs)
 		{
