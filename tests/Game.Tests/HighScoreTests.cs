@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -34,12 +35,12 @@ public class HighScoreTests : IDisposable
 	}
 
 	[Fact]
-	public void MenuShowsEachTableInTurn()
+	public async Task MenuShowsEachTableInTurn()
 	{
 		using (HttpClient client = new HttpClient())
 		{
-			client.GetStringAsync(url + "/wc_shs.aspx?l=0&n=ana&t=125&k=3&c=7&m=40&h=x").Wait();
-			client.GetStringAsync(url + "/wc_shs.aspx?l=0&n=bob&t=65&k=9&c=2&m=10&h=x").Wait();
+			await client.GetStringAsync(url + "/wc_shs.aspx?l=0&n=ana&t=125&k=3&c=7&m=40&h=x");
+			await client.GetStringAsync(url + "/wc_shs.aspx?l=0&n=bob&t=65&k=9&c=2&m=10&h=x");
 		}
 		CAventura game = Play.Start();
 		Engine.Step(5);
