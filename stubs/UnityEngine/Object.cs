@@ -539,11 +539,6 @@ namespace UnityEngine
 		{
 			return Engine.StartCoroutine(this, routine);
 		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.coroutines.RemoveAll(c => c.owner == this);
-		}
 	}
 
 	public class Transform : Component
