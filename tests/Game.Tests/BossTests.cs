@@ -8,22 +8,7 @@ public class BossTests
 	static EnemyBossAI Boss(float energy)
 	{
 		GameObject g = new GameObject("Jefe");
-		g.active = false;
-		g.tag = "Boss";
-		g.transform.position = new Vector3(0, 0, 300);
-		g.transform.eulerAngles = new Vector3(0, 180, 0);
-		BoxCollider body = (BoxCollider)g.AddComponent(typeof(BoxCollider));
-		body.center = new Vector3(0, 25, 0);
-		body.size = new Vector3(20, 50, 20);
-		g.AddComponent(typeof(Rigidbody));
-		Animation animation = (Animation)g.AddComponent(typeof(Animation));
-		Level.Clip(animation, "idle", 1f, WrapMode.Loop);
-		Level.Clip(animation, "walk", 1f, WrapMode.Loop);
-		foreach (string clip in new[] { "wave", "rain", "fireline", "death" })
-		{
-			Level.Clip(animation, clip, 1f);
-		}
-		Level.Clip(animation, "hurt", 0.5f);
+		Level.Body(g, "Boss", new Vector3(0, 0, 300), 180, 20, "wave", "rain", "fireline", "death", "hurt");
 		CharacterInfo info = (CharacterInfo)g.AddComponent(typeof(CharacterInfo));
 		info.Energy = energy;
 		info.TotalEnergy = 100;

@@ -40,20 +40,7 @@ public class EnemyTests
 	public static EnemyAI Enemy(string name, Vector3 position, float yaw, CPathFindNetwork network, bool prefab = false)
 	{
 		GameObject g = prefab ? Engine.Prefab(name) : new GameObject(name);
-		g.active = false;
-		g.tag = "Enemigo";
-		g.transform.position = position;
-		g.transform.eulerAngles = new Vector3(0, yaw, 0);
-		BoxCollider body = (BoxCollider)g.AddComponent(typeof(BoxCollider));
-		body.center = new Vector3(0, 25, 0);
-		body.size = new Vector3(10, 50, 10);
-		g.AddComponent(typeof(Rigidbody));
-		Animation animation = (Animation)g.AddComponent(typeof(Animation));
-		Level.Clip(animation, "idle", 1f, WrapMode.Loop);
-		Level.Clip(animation, "walk", 1f, WrapMode.Loop);
-		Level.Clip(animation, "fire", 1f);
-		Level.Clip(animation, "hurt", 0.5f);
-		Level.Clip(animation, "death", 1f);
+		Level.Body(g, "Enemigo", position, yaw, 10, "fire", "hurt", "death");
 		CharacterInfo info = (CharacterInfo)g.AddComponent(typeof(CharacterInfo));
 		info.Energy = info.TotalEnergy = 30;
 		info.Weapon0Charge = 100;

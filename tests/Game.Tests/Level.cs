@@ -55,6 +55,27 @@ static class Level
 		return clip;
 	}
 
+	// A character's body as a level holds it, left inactive for its scripts: tag, place, a box on its
+	// feet, a rigidbody and its clips (idle and walk loop; hurt is short).
+	public static void Body(GameObject g, string tag, Vector3 position, float yaw, float width, params string[] clips)
+	{
+		g.active = false;
+		g.tag = tag;
+		g.transform.position = position;
+		g.transform.eulerAngles = new Vector3(0, yaw, 0);
+		BoxCollider body = (BoxCollider)g.AddComponent(typeof(BoxCollider));
+		body.center = new Vector3(0, 25, 0);
+		body.size = new Vector3(width, 50, width);
+		g.AddComponent(typeof(Rigidbody));
+		Animation animation = (Animation)g.AddComponent(typeof(Animation));
+		Clip(animation, "idle", 1f, WrapMode.Loop);
+		Clip(animation, "walk", 1f, WrapMode.Loop);
+		foreach (string clip in clips)
+		{
+			Clip(animation, clip, clip == "hurt" ? 0.5f : 1f);
+		}
+	}
+
 	public static AudioSource Sound(GameObject g, string clip)
 	{
 		AudioSource source = (AudioSource)g.AddComponent(typeof(AudioSource));
