@@ -28,7 +28,7 @@ namespace UnityEngine
 		}
 
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static List<MonoBehaviour> pendingStarts = new List<MonoBehaviour>();
+		internal static List<Behaviour> pendingStarts = new List<Behaviour>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<Routine> coroutines = new List<Routine>();
 		static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
@@ -110,7 +110,7 @@ namespace UnityEngine
 		{
 			Time.BeginFrame();
 			Input.BeginFrame();
-			foreach (MonoBehaviour b in pendingStarts.ToArray())
+			foreach (Behaviour b in pendingStarts.ToArray())
 			{
 				if (b.destroyed)
 				{
@@ -119,8 +119,15 @@ namespace UnityEngine
 				else if (b.enabled && b.gameObject.active && b.gameObject.InScene)
 				{
 					pendingStarts.Remove(b);
-					b.started = true;
-					Call(b, "Start");
+					if (b is MonoBehaviour m)
+					{
+						m.started = true;
+						Call(m, "Start");
+					}
+					else if (((Animation)b).playAutomatically)
+					{
+						((Animation)b).Play();
+					}
 				}
 			}
 			if (Time.timeScale > 0f)
@@ -207,6 +214,12 @@ namespace UnityEngine
 			if (c is AudioSource s && s.playOnAwake && s.enabled)
 			{
 				s.Play();
+			}
+			// Play Automatically: the default clip plays when the object starts, before its scripts'
+			// Start.
+			if (c is Animation a)
+			{
+				pendingStarts.Insert(0, a);
 			}
 			if (c is MonoBehaviour b && !b.awoken)
 			{

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: physics. No physics engine: colliders are axis-aligned boxes (from
-// their sizes and the transform's position and scale), rigidbodies integrate forces and gravity
-// without collision response, triggers report enter and exit, and a character controller stands on
-// the top of what is under it.
+// their sizes and the transform's position and scale), rigidbodies integrate forces and gravity and
+// are pushed out of solid colliders, triggers report enter and exit, solid contacts report their
+// start, and a character controller stands on the top of what is under it.
 using System;
 using System.Collections.Generic;
 
@@ -98,7 +98,9 @@ namespace UnityEngine
 			{
 				Bounds local = LocalBox;
 				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)), local.size));
+				// A controller's capsule stays upright whatever the rotation.
+				Vector3 center = this is CharacterController ? transform.position + Vector3.Scale(s, local.center) : transform.TransformPoint(local.center);
+				return new Bounds(center, Vector3.Scale(new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)), local.size));
 			}
 		}
 
@@ -274,6 +276,38 @@ namespace UnityEngine
 			force = Vector3.zero;
 			change = Vector3.zero;
 		}
+
+		// Moves the body's solid collider out of each solid collider it overlaps, along the axis of
+		// least overlap, and stops it along that axis.
+		internal void PushOut(Collider self, List<Collider> all)
+		{
+			foreach (Collider other in all)
+			{
+				Bounds a = self.bounds;
+				Bounds b = other.bounds;
+				if (other.isTrigger || other.attachedRigidbody == this || !a.Intersects(b))
+				{
+					continue;
+				}
+				int axis = 0;
+				float depth = float.MaxValue;
+				for (int i = 0; i < 3; i++)
+				{
+					float d = a.center[i] < b.center[i] ? b.min[i] - a.max[i] : b.max[i] - a.min[i];
+					if (Mathf.Abs(d) < Mathf.Abs(depth))
+					{
+						depth = d;
+						axis = i;
+					}
+				}
+				Vector3 push = Vector3.zero;
+				push[axis] = depth;
+				transform.position += push;
+				Vector3 v = velocity;
+				v[axis] = 0f;
+				velocity = v;
+			}
+		}
 	}
 
 	public static class Physics
@@ -303,7 +337,8 @@ namespace UnityEngine
 			return all;
 		}
 
-		// One physics step: bodies move, then trigger contacts are reported.
+		// One physics step: bodies move and are pushed out of solid colliders, then trigger
+		// contacts and the start of solid contacts are reported.
 		internal static void Simulate()
 		{
 			foreach (GameObject g in Engine.SceneObjects())
@@ -315,6 +350,13 @@ namespace UnityEngine
 				}
 			}
 			List<Collider> all = Colliders();
+			foreach (Collider c in all)
+			{
+				if (c.rigidbody != null && !c.rigidbody.isKinematic && !c.isTrigger)
+				{
+					c.rigidbody.PushOut(c, all);
+				}
+			}
 			HashSet<long> now = new HashSet<long>();
 			List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
@@ -323,7 +365,8 @@ namespace UnityEngine
 				{
 					Collider a = all[i];
 					Collider b = all[j];
-					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !(Moves(a) || Moves(b)) || !a.bounds.Intersects(b.bounds))
+					bool trigger = a.isTrigger || b.isTrigger;
+					if (a.gameObject == b.gameObject || !(trigger ? Moves(a) || Moves(b) : a.attachedRigidbody != null || b.attachedRigidbody != null) || !Touch(a, b, trigger ? 0f : 0.01f))
 					{
 						continue;
 					}
@@ -351,12 +394,20 @@ namespace UnityEngine
 			touching = now;
 			foreach (KeyValuePair<Collider, Collider> pair in entered)
 			{
-				Report("OnTriggerEnter", pair.Key, pair.Value);
+				Report(pair.Key.isTrigger || pair.Value.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter", pair.Key, pair.Value);
 			}
-			foreach (KeyValuePair<Collider, Collider> pair in left)
+			foreach (KeyValuePair<Collider, Collider> pair in left.FindAll(p => p.Key.isTrigger || p.Value.isTrigger))
 			{
 				Report("OnTriggerExit", pair.Key, pair.Value);
 			}
+		}
+
+		// Overlap, or for solid colliders a gap within the margin, as bodies pushed out rest there.
+		static bool Touch(Collider a, Collider b, float margin)
+		{
+			Bounds box = a.bounds;
+			box.size += Vector3.one * margin * 2f;
+			return box.Intersects(b.bounds);
 		}
 
 		static bool Moves(Collider c)
@@ -379,7 +430,8 @@ namespace UnityEngine
 			{
 				if (g != null && self.Live && other.Live)
 				{
-					Engine.Guard(() => g.SendMessage(message, other, SendMessageOptions.DontRequireReceiver));
+					object value = message == "OnCollisionEnter" ? new Collision { collider = other } : other;
+					Engine.Guard(() => g.SendMessage(message, value, SendMessageOptions.DontRequireReceiver));
 				}
 			}
 		}

@@ -3,19 +3,19 @@ using Xunit;
 
 public class BossTests
 {
-	// The boss as its level holds it, facing the player, its attack payloads half way through
-	// their clips.
+	// The boss as its level holds it, facing the player, idle by default, its attack payloads half
+	// way through their clips.
 	static EnemyBossAI Boss(float energy)
 	{
 		GameObject g = new GameObject("Jefe");
 		Level.Body(g, "Boss", new Vector3(0, 0, 300), 180, 20, "wave", "rain", "fireline", "death", "hurt");
+		g.animation.clip = g.animation.GetClip("idle");
 		CharacterInfo info = (CharacterInfo)g.AddComponent(typeof(CharacterInfo));
 		info.Energy = energy;
 		info.TotalEnergy = 100;
 		info.WeaponPosition = new Vector3(0, 10, 15);
 		EnemyBossAI boss = (EnemyBossAI)g.AddComponent(typeof(EnemyBossAI));
 		boss.characterInfo = info;
-		boss.gravity = 0;
 		boss.WavePayloadNormalizedTime = boss.RainPayloadNormalizedTime = boss.FirelinePayloadNormalizedTime = 0.5f;
 		((EndOfLevelTrigger)g.AddComponent(typeof(EndOfLevelTrigger))).TargetLevel = 2;
 		g.active = true;
@@ -42,10 +42,13 @@ public class BossTests
 		EnemyBossAI boss = Boss(100);
 
 		Engine.Step(50);
-		Assert.False(boss.animation.isPlaying);
+		Assert.True(boss.animation.IsPlaying("idle"));
+		boss.SendMessage("OnHit", new BulletHitInfo(Level.Player.gameObject, 0, 10, new Ray()));
+		Assert.Equal(90f, boss.characterInfo.Energy);
 		Object.Destroy(wall);
 		StepUntilHit(game);
 		Assert.Equal(175f, game.PlayerCharacter.Energy);
+		Assert.Equal(0f, boss.transform.position.y, 1);
 		Assert.NotNull(Object.FindObjectOfType(typeof(BulletWaveCollisionMonitorCS)));
 
 		boss.characterInfo.SetEnergy(60);

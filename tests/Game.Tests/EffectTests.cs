@@ -243,12 +243,11 @@ public class EffectTests
 		TriggerSound sound = (TriggerSound)alarm.AddComponent(typeof(TriggerSound));
 		sound.TheSoundToTrigger = Level.Sound(alarm, "alarm");
 		sound.TagFilter = "Player";
-		GameObject drum = Level.Trigger("Drum", new Vector3(0, 10, 500), 20);
+		GameObject drum = Level.Box("Drum", new Vector3(0, 10, 500), Vector3.one * 20);
 		((TriggerSound)drum.AddComponent(typeof(TriggerSound))).TheSoundToTrigger = Level.Sound(drum, "drum");
 		GameObject rock = Level.Box("Rock", new Vector3(0, 10, 700), Vector3.one);
 		rock.layer = 8;
 		rock.AddComponent(typeof(Rigidbody));
-		rock.rigidbody.useGravity = false;
 		AudioSource hum = Level.Sound(new GameObject("Hum"), "hum");
 		hum.gameObject.AddComponent(typeof(FadeoutAudioSourceCS));
 		System.Predicate<Object> Playing(string clip)
@@ -256,20 +255,19 @@ public class EffectTests
 			return s => ((AudioSource)s).clip.name == clip && ((AudioSource)s).isPlaying && s.name == "One shot audio";
 		}
 
-		Level.Player.transform.position = new Vector3(0, 0, 500);
-		Engine.Step();
-		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(AudioSource)), Playing("drum"));
 		Level.Player.transform.position = new Vector3(0, 0, 300);
 		Engine.Step();
 		AudioSource shot = (AudioSource)System.Array.Find(Object.FindObjectsOfType(typeof(AudioSource)), Playing("alarm"));
 		Assert.InRange(shot.volume, 0f, 1f);
 		Assert.InRange(shot.pitch, 0f, 2f);
-		rock.transform.position = new Vector3(0, 10, 500);
-		Engine.Step();
-		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)), Playing("drum"));
-
 		Assert.InRange(hum.volume, 0.98f, 1f);
-		Engine.Step(100);
+		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(AudioSource)), Playing("drum"));
+		rock.transform.position = new Vector3(0, 22, 500);
+		Engine.Step(30);
+		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)), Playing("drum"));
+		Assert.Equal(20.5f, rock.transform.position.y, 1);
+
+		Engine.Step(72);
 		Assert.Equal(0.5f, hum.volume, 1);
 		Engine.Step(110);
 		Assert.Null(hum.GetComponent(typeof(FadeoutAudioSourceCS)));

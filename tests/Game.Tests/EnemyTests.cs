@@ -48,7 +48,6 @@ public class EnemyTests
 		EnemyAI ai = (EnemyAI)g.AddComponent(typeof(EnemyAI));
 		ai.characterInfo = info;
 		ai.Network = network;
-		ai.gravity = 0;
 		ai.speed = 100;
 		ai.StepsAudio = Level.Sound(g, "steps");
 		ai.DeathAudio = Level.Sound(g, "death");
@@ -112,6 +111,7 @@ public class EnemyTests
 		Assert.True(walked);
 		Assert.Equal(30f, game.PlayerCharacter.Energy);
 		Assert.True(Vector3.Distance(enemy.transform.position, player.position) < 120);
+		Assert.Equal(0f, enemy.transform.position.y, 1);
 		Assert.True(Vector3.Angle(enemy.transform.forward, player.position - enemy.transform.position) < 1);
 		Assert.Equal(99f, enemy.characterInfo.GetWeaponCharge(0));
 	}
@@ -174,7 +174,7 @@ public class EnemyTests
 		{
 			CPathFindNetwork network = Network(Line);
 			spawner = (Spawner)new GameObject("Spawner").AddComponent(typeof(Spawner));
-			spawner.transform.position = new Vector3(0, 0, 600);
+			spawner.transform.position = new Vector3(0, -40, 600);
 			spawner.TemplateToSpawn = Enemy("Orco", Vector3.zero, 180, network, true).gameObject;
 			spawner.SpawnWithName = "Orco1";
 			spawner.SpawnInterval = 2;
@@ -186,15 +186,16 @@ public class EnemyTests
 		EnemyAI ai = (EnemyAI)spawned.GetComponent(typeof(EnemyAI));
 		Assert.False(ai.enabled);
 		Assert.True(spawned.rigidbody.isKinematic);
-		Assert.InRange(spawned.transform.position.y, 1f, 30f);
+		Assert.InRange(spawned.transform.position.y, -39f, -10f);
 
 		Engine.Step(60);
-		Assert.InRange(spawned.transform.position.y, 38f, 40f);
+		Assert.Equal(0f, spawned.transform.position.y, 1);
 		Assert.True(ai.enabled);
 		Assert.False(spawned.rigidbody.isKinematic);
 		Assert.Same(spawner.DefaultPathFindNetwork, ai.Network);
 
 		Engine.Step(50);
+		Assert.Equal(0f, spawned.transform.position.y, 1);
 		Assert.Same(spawned, GameObject.Find("Orco1"));
 		Object.Destroy(spawned);
 		Engine.Step(100);

@@ -166,6 +166,7 @@ static class Level
 		game.TruenoBulletTemplate = Bullet("TruenoBullet");
 		GameObject coin = Prefab("Coin", typeof(Rigidbody), typeof(SphereCollider), typeof(CoinAI));
 		coin.rigidbody.useGravity = false;
+		coin.collider.isTrigger = true;
 		GameObject spin = new GameObject("CoinMesh");
 		spin.transform.parent = coin.transform;
 		((Animation)spin.AddComponent(typeof(Animation))).clip = new AnimationClip("spin", 1f) { wrapMode = WrapMode.Loop };

@@ -99,6 +99,8 @@ public class ObjectiveTests
 		Assert.False(game.Game.DialogActive);
 		Assert.True(Level.Player.enabled);
 		Assert.True(Level.Player.JakAndDexterData.CanProtect);
+		Engine.Step(10);
+		Assert.Equal(0f, Level.Player.transform.position.y, 1);
 	}
 
 	[Fact]

@@ -140,10 +140,9 @@ public class PropTests
 
 		Transform player = Level.Player.transform;
 		player.position = new Vector3(0, 0, 300);
-		GameObject orc = Level.Box("Orco", new Vector3(0, 5, 311), new Vector3(4, 4, 4));
+		GameObject orc = Level.Box("Orco", new Vector3(0, 2, 311), new Vector3(4, 4, 4));
 		orc.tag = "Enemigo";
 		orc.AddComponent(typeof(Rigidbody));
-		orc.rigidbody.useGravity = false;
 		orc.rigidbody.velocity = new Vector3(0, 0, -10);
 		Engine.Step();
 		Assert.Equal(49f, game.PlayerCharacter.Energy);
@@ -239,6 +238,7 @@ public class PropTests
 		Relay(gate, Arrow("Arrow"));
 		GameObject target = new GameObject("Blanco");
 		((Animation)target.AddComponent(typeof(Animation))).clip = new AnimationClip("golpe", 1f);
+		target.animation.playAutomatically = false;
 		Level.Sound(target, "ding");
 		target.AddComponent(typeof(BlancoTriggerExterno));
 		AfterHitTrigger counted = Relay(gate, target);
