@@ -1168,6 +1168,7 @@ public class CAventura: MonoBehaviour
    			PlayerCharacter.Energy=PlayerCharacter.TotalEnergy;
    			Application.LoadLevel(szLoad);
    			Time.timeScale=1;   		
+   			MenuMusic.enabled=false;
    		}
 		UpdateInGameActive();   	
 

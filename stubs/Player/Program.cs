@@ -61,7 +61,13 @@ public static class Program
 					break;
 				case "send":
 					string[] reply = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
-					GameObject.Find(reply[1]).SendMessage(reply[2], reply.Length > 3 ? reply[3] : string.Empty);
+					GameObject target = GameObject.Find(reply[1]);
+					if (target == null)
+					{
+						Console.WriteLine("send: no object " + reply[1]);
+						continue;
+					}
+					target.SendMessage(reply[2], reply.Length > 3 ? reply[3] : string.Empty);
 					Engine.Step();
 					break;
 				case "step":

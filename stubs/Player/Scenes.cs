@@ -59,7 +59,62 @@ public static class Scenes
 			talk.HablarConData.Texto = new string[4];
 			talk.HablarConData.Audio = new string[4];
 		}
+		Templates(aventura);
 		new GameObject("GameStartup").AddComponent(typeof(GameStartup));
+	}
+
+	// The prefabs the Game object instantiates in every level: bullets, their endings, the coin and
+	// the node labels.
+	static void Templates(CAventura game)
+	{
+		game.VientoBulletTemplate = Bullet("VientoBullet");
+		game.FuegoBulletTemplate = Bullet("FuegoBullet");
+		game.TruenoBulletTemplate = Bullet("TruenoBullet");
+		GameObject coin = Prefab("Coin", typeof(Rigidbody), typeof(SphereCollider), typeof(CoinAI));
+		coin.rigidbody.useGravity = false;
+		coin.collider.isTrigger = true;
+		GameObject spin = new GameObject("CoinMesh");
+		spin.transform.parent = coin.transform;
+		((Animation)spin.AddComponent(typeof(Animation))).clip = new AnimationClip("spin", 1f) { wrapMode = WrapMode.Loop };
+		game.CoinTemplate = coin;
+		game.CoinEndingTemplate = Prefab("CoinEnding", typeof(AudioSource));
+		game.CoinEndingTemplate.audio.clip = new AudioClip("coin", 1f);
+		game.FireLineEndingTemplate = Prefab("FireLineEnding");
+		GameObject wave = Prefab("WaveBullet", typeof(BulletWaveCollisionMonitorCS));
+		GameObject ring = new GameObject("WaveMesh");
+		ring.transform.parent = wave.transform;
+		((MeshFilter)ring.AddComponent(typeof(MeshFilter))).sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(200, 10, 200)) };
+		((BulletWaveCollisionMonitorCS)wave.GetComponent(typeof(BulletWaveCollisionMonitorCS))).WaveMesh = ring;
+		game.WaveBulletTemplate = wave;
+		game.AirBombBulletTemplate = Prefab("AirBomb", typeof(Rigidbody), typeof(SphereCollider), typeof(BulletAirBombCollisionMonitorCS));
+		game.AirBombBulletTemplate.collider.isTrigger = true;
+		game.FireLineBulletTemplate = Bullet("FireLineBullet");
+		UnityEngine.Object.DestroyImmediate(game.FireLineBulletTemplate.GetComponent(typeof(BulletCollisionMonitorCS)));
+		game.FireLineBulletTemplate.AddComponent(typeof(BulletFireLineCollisionMonitorCS));
+		game.WaveEndingTemplate = Prefab("WaveEnding");
+		game.AirBombEndingTemplate = Prefab("AirBombEnding");
+		game.VientoEndingTemplate = Prefab("VientoEnding");
+		game.FuegoEndingTemplate = Prefab("FuegoEnding");
+		game.TruenoEndingTemplate = Prefab("TruenoEnding");
+		game.TDTextTemplate = Prefab("TDText", typeof(TextMesh));
+	}
+
+	public static GameObject Prefab(string name, params Type[] components)
+	{
+		GameObject g = Engine.Prefab(name);
+		foreach (Type t in components)
+		{
+			g.AddComponent(t);
+		}
+		return g;
+	}
+
+	static GameObject Bullet(string name)
+	{
+		GameObject g = Prefab(name, typeof(Rigidbody), typeof(SphereCollider), typeof(BulletCollisionMonitorCS));
+		g.rigidbody.useGravity = false;
+		g.collider.isTrigger = true;
+		return g;
 	}
 
 	public static CAventura.Objetivo_c Objective()

@@ -191,7 +191,7 @@ public class EffectTests
 		Assert.Equal(0.15f, statue.animation["idle"].speed);
 		Assert.Equal(WrapMode.Loop, statue.animation["idle"].wrapMode);
 		Assert.Equal(0.06f, sleeper.animation["idle"].speed);
-		Assert.Equal(Quaternion.identity, leaf.transform.rotation);
+		Assert.Equal(0f, Vector3.Angle(leaf.transform.up, Camera.main.transform.position - leaf.transform.position), 0);
 	}
 
 	[Fact]

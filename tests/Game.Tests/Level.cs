@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
 
-// Act 1's level as its scene would hold it: root, ground, spawn point, player, camera, the in-game
-// GUI and the bullet templates CAventura holds. Entered from the main menu as a player does.
+// Act 1's level as its scene would hold it: root, ground, spawn point, player, camera and the
+// in-game GUI. Entered from the main menu as a player does.
 static class Level
 {
 	public static TPSPlayerCharacterCS Player;
@@ -83,24 +83,6 @@ static class Level
 		return source;
 	}
 
-	public static GameObject Prefab(string name, params Type[] components)
-	{
-		GameObject g = Engine.Prefab(name);
-		foreach (Type t in components)
-		{
-			g.AddComponent(t);
-		}
-		return g;
-	}
-
-	public static GameObject Bullet(string name)
-	{
-		GameObject g = Prefab(name, typeof(Rigidbody), typeof(SphereCollider), typeof(BulletCollisionMonitorCS));
-		g.rigidbody.useGravity = false;
-		g.collider.isTrigger = true;
-		return g;
-	}
-
 	public static void Build(CAventura game)
 	{
 		new GameObject("Nivel" + game.NumeroActo);
@@ -161,34 +143,5 @@ static class Level
 		Clip((Animation)fade.AddComponent(typeof(Animation)), "FadeoutTrick", 1f);
 		Clip(fade.animation, "FadeinTrick", 1f);
 		Sound(new GameObject("BackgroundMusic"), "music").loop = true;
-		game.VientoBulletTemplate = Bullet("VientoBullet");
-		game.FuegoBulletTemplate = Bullet("FuegoBullet");
-		game.TruenoBulletTemplate = Bullet("TruenoBullet");
-		GameObject coin = Prefab("Coin", typeof(Rigidbody), typeof(SphereCollider), typeof(CoinAI));
-		coin.rigidbody.useGravity = false;
-		coin.collider.isTrigger = true;
-		GameObject spin = new GameObject("CoinMesh");
-		spin.transform.parent = coin.transform;
-		((Animation)spin.AddComponent(typeof(Animation))).clip = new AnimationClip("spin", 1f) { wrapMode = WrapMode.Loop };
-		game.CoinTemplate = coin;
-		game.CoinEndingTemplate = Prefab("CoinEnding");
-		Sound(game.CoinEndingTemplate, "coin");
-		game.FireLineEndingTemplate = Prefab("FireLineEnding");
-		GameObject wave = Prefab("WaveBullet", typeof(BulletWaveCollisionMonitorCS));
-		GameObject ring = new GameObject("WaveMesh");
-		ring.transform.parent = wave.transform;
-		((MeshFilter)ring.AddComponent(typeof(MeshFilter))).sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(200, 10, 200)) };
-		((BulletWaveCollisionMonitorCS)wave.GetComponent(typeof(BulletWaveCollisionMonitorCS))).WaveMesh = ring;
-		game.WaveBulletTemplate = wave;
-		game.AirBombBulletTemplate = Prefab("AirBomb", typeof(Rigidbody), typeof(SphereCollider), typeof(BulletAirBombCollisionMonitorCS));
-		game.AirBombBulletTemplate.collider.isTrigger = true;
-		game.FireLineBulletTemplate = Bullet("FireLineBullet");
-		UnityEngine.Object.DestroyImmediate(game.FireLineBulletTemplate.GetComponent(typeof(BulletCollisionMonitorCS)));
-		game.FireLineBulletTemplate.AddComponent(typeof(BulletFireLineCollisionMonitorCS));
-		game.WaveEndingTemplate = Prefab("WaveEnding");
-		game.AirBombEndingTemplate = Prefab("AirBombEnding");
-		game.VientoEndingTemplate = Prefab("VientoEnding");
-		game.FuegoEndingTemplate = Prefab("FuegoEnding");
-		game.TruenoEndingTemplate = Prefab("TruenoEnding");
 	}
 }

@@ -70,7 +70,7 @@ public class ObjectiveTests
 			Level.Sound(new GameObject("Voz1"), "hello");
 			Level.Sound(new GameObject("Voz2"), "go");
 			CustomizableItemsCallbacks items = (CustomizableItemsCallbacks)new GameObject("Items").AddComponent(typeof(CustomizableItemsCallbacks));
-			items.BlueShieldTemplate = Level.Prefab("BlueShield", typeof(BoxCollider));
+			items.BlueShieldTemplate = Scenes.Prefab("BlueShield", typeof(BoxCollider));
 		});
 		CAventura.Objetivo_c talk = Level.Goal(Goal.HablarCon, "Sacerdote", 1);
 		talk.HablarConData.Texto = new[] { "Hello, wizard.", "Go now." };
@@ -111,7 +111,7 @@ public class ObjectiveTests
 		CAventura game = Level.Enter(() =>
 		{
 			items = (CustomizableItemsCallbacks)new GameObject("Items").AddComponent(typeof(CustomizableItemsCallbacks));
-			items.BlueShieldTemplate = Level.Prefab("BlueShield", typeof(BoxCollider));
+			items.BlueShieldTemplate = Scenes.Prefab("BlueShield", typeof(BoxCollider));
 			items.BlueShieldPosition = new Vector3(1, 2, 3);
 			items.RunningBootsTemplate = boots;
 		});

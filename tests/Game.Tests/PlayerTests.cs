@@ -87,7 +87,7 @@ public class CombatTests
 	{
 		CAventura game = Level.Enter(() =>
 		{
-			GameObject pickup = Level.Prefab("VientoPickup");
+			GameObject pickup = Scenes.Prefab("VientoPickup");
 			ParadoxMonitor monitor = (ParadoxMonitor)Level.Player.gameObject.AddComponent(typeof(ParadoxMonitor));
 			monitor.paradoxName = "Viento";
 			monitor.spawner = (Spawner)new GameObject("PickupSpawner").AddComponent(typeof(Spawner));
@@ -176,6 +176,7 @@ public class CombatTests
 		Assert.False(game.Game.PlayerDeadActive);
 		Assert.Equal(100f, game.PlayerCharacter.Energy);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.False(game.MenuMusic.isPlaying);
 		Assert.NotSame(first, Level.Player);
 		Assert.False(first);
 
