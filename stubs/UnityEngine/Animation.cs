@@ -59,7 +59,6 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public bool playAutomatically = true;
 		List<AnimationState> states = new List<AnimationState>();
 		AnimationClip defaultClip;
 		WrapMode mode;

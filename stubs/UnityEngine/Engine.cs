@@ -124,7 +124,7 @@ namespace UnityEngine
 						m.started = true;
 						Call(m, "Start");
 					}
-					else if (((Animation)b).playAutomatically)
+					else
 					{
 						((Animation)b).Play();
 					}

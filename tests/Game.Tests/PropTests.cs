@@ -238,7 +238,6 @@ public class PropTests
 		Relay(gate, Arrow("Arrow"));
 		GameObject target = new GameObject("Blanco");
 		((Animation)target.AddComponent(typeof(Animation))).clip = new AnimationClip("golpe", 1f);
-		target.animation.playAutomatically = false;
 		Level.Sound(target, "ding");
 		target.AddComponent(typeof(BlancoTriggerExterno));
 		AfterHitTrigger counted = Relay(gate, target);
@@ -249,14 +248,13 @@ public class PropTests
 		player.position = new Vector3(0, 0, 300);
 		Engine.Step();
 		Assert.Equal(Vector3.one, GameObject.Find("Arrow").transform.position);
-		Assert.False(target.animation.isPlaying);
+		Assert.False(target.audio.isPlaying);
 
 		player.position = Far;
 		Engine.Step();
 		player.position = new Vector3(0, 0, 300);
 		Engine.Step();
 		Assert.Null(GameObject.Find("Arrow"));
-		Assert.True(target.animation.isPlaying);
 		Assert.True(target.audio.isPlaying);
 
 		Relay(new GameObject("Palanca"), gate).Fire(null);
