@@ -37,7 +37,6 @@ namespace UnityEngine
 		static Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
 
 		// Exceptions the scripts threw during steps; the engine logs them and goes on.
-		public static List<Exception> Errors = new List<Exception>();
 
 		// The controls the last frame's OnGUI passes drew, in drawing order.
 		public static List<GuiControl> Controls = new List<GuiControl>();
@@ -84,7 +83,6 @@ namespace UnityEngine
 			destroys.Clear();
 			levels.Clear();
 			pendingLevel = null;
-			Errors.Clear();
 			PageCalls.Clear();
 			Time.Reset();
 			Input.Reset();
@@ -248,7 +246,6 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Errors.Add(e);
 				Console.Error.WriteLine(e);
 			}
 		}

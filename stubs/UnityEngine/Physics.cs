@@ -63,22 +63,8 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller;
 		public Collider collider;
-		public Vector3 point;
-		public Vector3 normal;
 		public Vector3 moveDirection;
-		public float moveLength;
-
-		public GameObject gameObject
-		{
-			get { return collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider.transform; }
-		}
 	}
 
 	public class Collider : Component
@@ -200,8 +186,7 @@ namespace UnityEngine
 			velocity = Time.deltaTime > 0f ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 			if (isGrounded)
 			{
-				Vector3 p = transform.position;
-				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { controller = this, collider = ground, point = new Vector3(p.x, top, p.z), normal = Vector3.up, moveDirection = motion.normalized, moveLength = motion.magnitude }, SendMessageOptions.DontRequireReceiver);
+				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = ground, moveDirection = motion.normalized }, SendMessageOptions.DontRequireReceiver);
 			}
 			return collisionFlags;
 		}
@@ -211,7 +196,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public float mass = 1f;
-		public float drag;
 		public bool useGravity = true;
 		public bool isKinematic;
 		public bool freezeRotation;
@@ -270,7 +254,6 @@ namespace UnityEngine
 				{
 					velocity += Physics.gravity * dt;
 				}
-				velocity *= Mathf.Clamp01(1f - drag * dt);
 				transform.position += velocity * dt;
 			}
 			force = Vector3.zero;

@@ -329,8 +329,8 @@ public class PropTests
 		CAventura game = Level.Enter();
 		GameObject platform = new GameObject("Plataforma");
 		platform.transform.eulerAngles = new Vector3(0, 120, 0);
-		Level.Clip((Animation)platform.AddComponent(typeof(Animation)), "Nivel3_PlataformaGiratoria", 4f, WrapMode.Loop);
-		platform.animation.Play("Nivel3_PlataformaGiratoria");
+		Animation spin = (Animation)platform.AddComponent(typeof(Animation));
+		spin.clip = Level.Clip(spin, "Nivel3_PlataformaGiratoria", 4f, WrapMode.Loop);
 		PlataformaGiratoriaTriggerExterno turn = (PlataformaGiratoriaTriggerExterno)platform.AddComponent(typeof(PlataformaGiratoriaTriggerExterno));
 		turn.EngineSound = Level.Sound(platform, "engine");
 		turn.EngineSound.loop = true;
@@ -339,6 +339,7 @@ public class PropTests
 		turn.AnimatedStuff1 = new GameObject("Cadena");
 		((Animation)turn.AnimatedStuff1.AddComponent(typeof(Animation))).clip = new AnimationClip("cadena", 1f);
 		Engine.Step(50);
+		Assert.True(spin.isPlaying);
 
 		turn.SendMessage("OnExternalTrigger", new BlancoTriggerExternoInfo(null));
 		Engine.Step();
