@@ -297,10 +297,8 @@ public class EnemyAI : MonoBehaviour
 						CenterOfMassOverride = ((CharacterController)GetComponent(typeof(CharacterController))).center;
 					}
 					
-					// The ray points from the player towards this enemy, so it only reaches the
-					// player if something behind the enemy reflects it back. Any change here
-					// affects whether the enemy can ever hit.
-					Ray ray = new Ray (transform.position + CenterOfMassOverride, transform.position - Target.transform.position);
+					// The ray points from this enemy towards the player.
+					Ray ray = new Ray (transform.position + CenterOfMassOverride, Target.transform.position - transform.position);
 					RaycastHit hit;
 					if (Physics.Raycast (ray, out hit, 10000f))
 					{

@@ -258,7 +258,7 @@ public class EnemyBossAI : MonoBehaviour {
 						centerVector = mycontroller.center;
 					}
 
-					Ray ray = new Ray(transform.position + centerVector, transform.position - Target.transform.position);        
+					Ray ray = new Ray(transform.position + centerVector, Target.transform.position - transform.position);        
 					
 					RaycastHit hit = new RaycastHit();
 					if (Physics.Raycast(ray, out hit, 10000)) {

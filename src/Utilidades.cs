@@ -390,13 +390,15 @@ public struct Utilidades {
 		
 		Vector3 origen = shooter.transform.position + center;
 		
-		// True only when nothing at all lies between the two points, including colliders on the
-		// shooter or target.
+		// True when nothing lies between the two points, or the first thing on the line is the
+		// target itself.
 		if (!Physics.Linecast(origen, bodyTarget, out outTest))
         {
 			if (outTest.transform == null)
 				return true;
 		}
+		else if (outTest.transform.root == target.transform.root)
+			return true;
 		
 		
 		

@@ -117,6 +117,30 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void EnemyAtAWaypointShootsAPlayerNearerThanItsGoal()
+	{
+		EnemyAI enemy = null;
+		CAventura game = Level.Enter(() =>
+		{
+			enemy = Enemy("Orco1", new Vector3(0, 0, 400), 180, Network(Line));
+			enemy.characterInfo.MaxVisibleDistance = 250;
+			// An orc of the player's height: its centre and weapon are at the player's body.
+			((BoxCollider)enemy.collider).center = new Vector3(0, 10, 0);
+			((BoxCollider)enemy.collider).size = new Vector3(10, 20, 10);
+			enemy.characterInfo.WeaponPosition = new Vector3(0, 10, 5);
+		});
+
+		enemy.characterInfo.MaxVisibleDistance = 500;
+		int frames = 0;
+		while (game.PlayerCharacter.Energy == 50 && frames++ < 500)
+		{
+			Engine.Step();
+		}
+		Assert.Equal(30f, game.PlayerCharacter.Energy);
+		Assert.Equal(100f, enemy.characterInfo.GetWeaponCharge(0));
+	}
+
+	[Fact]
 	public void FleeingEnemyHeadsForTheNodeFarthestFromThePlayer()
 	{
 		EnemyAI enemy = null;
