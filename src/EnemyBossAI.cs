@@ -592,24 +592,24 @@ public class EnemyBossAI : MonoBehaviour {
 	}
 
 	void OnHit(BulletHitInfo rayAndHit) {
-		// Damage is taken only while idle or once an attack clip is past its payload point.
-		// normalizedTime is compared with length times the fraction, so the threshold depends on
-		// the clip length.
+		// A dead boss takes no more hits.
+		if (Dead) {
+			return;
+		}
+		// Damage is taken only while idle or once an attack clip is past its payload fraction.
 		if (animation.IsPlaying(Idle1AnimationName)
-            || (animation.IsPlaying(WaveAnimationName) && animation[WaveAnimationName].normalizedTime > animation[WaveAnimationName].length * WavePayloadNormalizedTime)
-            || (animation.IsPlaying(RainAnimationName) && animation[RainAnimationName].normalizedTime > animation[RainAnimationName].length * RainPayloadNormalizedTime)
-            || (animation.IsPlaying(FirelineAnimationName) && animation[FirelineAnimationName].normalizedTime > animation[FirelineAnimationName].length * FirelinePayloadNormalizedTime)) {
+            || (animation.IsPlaying(WaveAnimationName) && animation[WaveAnimationName].normalizedTime > WavePayloadNormalizedTime)
+            || (animation.IsPlaying(RainAnimationName) && animation[RainAnimationName].normalizedTime > RainPayloadNormalizedTime)
+            || (animation.IsPlaying(FirelineAnimationName) && animation[FirelineAnimationName].normalizedTime > FirelinePayloadNormalizedTime)) {
 			characterInfo.SetEnergy(characterInfo.GetEnergy() - rayAndHit.weaponDamage);
 			Aventura.BossEnergy.Energy = characterInfo.Energy;
-			// Energy is checked after the subtraction, so only a drop below zero kills; exactly
-			// zero does not.
-			if (characterInfo.Energy < 0) {
+			// Energy is checked after the subtraction; reaching zero kills.
+			if (characterInfo.Energy <= 0) {
 				characterInfo.Energy = 0;
 				Aventura.BossEnergy.Energy = 0;
 				string AccionFallida = string.Empty;
 				bool AccionCorrecta = false;
-				// Dead makes the death animation and camera change happen once even if later hits
-				// keep pushing energy below zero.
+				// Dead makes the death animation and camera change happen once.
 				if (!Dead) {
 					animation.CrossFade(Death1AnimationName);
 					GameObject camera1 = GameObject.Find("DoorCamera");
@@ -639,8 +639,10 @@ public class EnemyBossAI : MonoBehaviour {
 				}
 			} else {
 				animation.CrossFade(HurtAnimationName);
-				// ObjPain stops the attacks until the hurt clip's end event pops it.
-				Objetivos.Push(ObjetivoVehiculo.ObjPain); 
+				// ObjPain stops the attacks until the hurt clip's end event pops it; a hit while
+				// it is on top adds no second one.
+				if ((ObjetivoVehiculo) Objetivos.Peek() != ObjetivoVehiculo.ObjPain)
+					Objetivos.Push(ObjetivoVehiculo.ObjPain); 
 			}
 		}
 	}

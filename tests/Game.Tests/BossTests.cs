@@ -116,30 +116,37 @@ public class BossTests
 		game.Acts[1].Objetivos = new[] { Level.Goal(CAventura.TipoDeObjetivo.Matar, "Jefe", 1), Level.Goal(CAventura.TipoDeObjetivo.IrA, "Salida", 1) };
 		game.PlayerCharacter.Energy = 1000;
 		EnemyBossAI boss = Boss(50);
+		boss.animation.GetClip("fireline").length = 2;
 		GameObject player = Level.Player.gameObject;
 		Engine.Step(5);
 		Assert.True(boss.animation.IsPlaying("fireline"));
 		boss.SendMessage("OnHit", new BulletHitInfo(player, 0, 30, new Ray()));
 		Assert.Equal(50f, boss.characterInfo.Energy);
-
 		int frames = 0;
+		while (boss.animation["fireline"].normalizedTime <= 0.5f && frames++ < 500)
+		{
+			Engine.Step();
+		}
+		boss.SendMessage("OnHit", new BulletHitInfo(player, 0, 10, new Ray()));
+		Assert.Equal(40f, boss.characterInfo.Energy);
+
 		while (!boss.animation.IsPlaying("idle") && frames++ < 500)
 		{
 			Engine.Step();
 		}
 		boss.SendMessage("OnHit", new BulletHitInfo(player, 0, 30, new Ray()));
 		Engine.Step();
-		Assert.Equal(20f, game.BossEnergy.Energy);
+		Assert.Equal(10f, game.BossEnergy.Energy);
 		Assert.True(boss.animation.IsPlaying("hurt"));
 		InGameGUIcs gui = (InGameGUIcs)Object.FindObjectOfType(typeof(InGameGUIcs));
-		Assert.Equal(147 * 0.2f, gui.imgBossEnergy.animationPosition.width, 3);
+		Assert.Equal(147 * 0.1f, gui.imgBossEnergy.animationPosition.width, 3);
 		Assert.True(Play.Drawn("imgBossEnergyBackBack"));
 
 		while (!boss.animation.IsPlaying("idle") && frames++ < 1000)
 		{
 			Engine.Step();
 		}
-		boss.SendMessage("OnHit", new BulletHitInfo(player, 0, 30, new Ray()));
+		boss.SendMessage("OnHit", new BulletHitInfo(player, 0, 10, new Ray()));
 		Assert.True(boss.animation.IsPlaying("death"));
 		Assert.Equal(0f, game.BossEnergy.Energy);
 		Assert.Equal(1, game.GlobalScore.totalKills);
