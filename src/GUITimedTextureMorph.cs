@@ -48,7 +48,7 @@ public class GUITimedTextureMorphKeyFrame
 			break;
 			case 1:
 
-				Vector2 vStart2 = StartValue;
+				Vector2 vStart2 = EndValue;
 				CurrentValue =vStart2;
 
 				if (Timer>StandDuration)

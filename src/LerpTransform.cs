@@ -59,7 +59,7 @@ public class LerpTransform : MonoBehaviour
         else
         {
             // Calculate current position
-            CurrentPosition = Vector3.Slerp(SourcePosition, TargetPosition, Timer / Timeout);
+            CurrentPosition = Vector3.Lerp(SourcePosition, TargetPosition, Timer / Timeout);
 
             // And set position
             transform.position = CurrentPosition;

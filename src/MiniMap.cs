@@ -66,8 +66,8 @@ public class MiniMap : MonoBehaviour
             Screen.width - 110 + 53,
             53 + 4);
 
-        // Mobile icons use this fixed rect; only their rotation pivot follows the world position.
-        Rect Location = new Rect(vTL.x - 53, vTL.y - 53, 100, 100);
+        // Each mobile icon is a 10 by 10 rect centred on its map position.
+        Rect Location;
 
         // Draw Non-Player Mobile Objects        
         if (MiniMapMobiles != null)
@@ -81,14 +81,14 @@ public class MiniMap : MonoBehaviour
                 T2 = MiniMapMobiles.imgMiniMap[E];
                 Matrix4x4 Original = GUI.matrix;
 
-                // World offset from the camera anchor divided by scale gives pixels; with scale 2,
-                // 10 units make 5 px.
+                // World offset from the camera anchor divided by scale gives pixels, on the same
+                // axes as the player; with scale 2, 10 units make 5 px.
                 Vector2 Pivot = new Vector2(
-                        vTL.x + ((MiniMapCamPos.position.x - T.position.x) / MiniMapScaleX),
+                        vTL.x - ((MiniMapCamPos.position.x - T.position.x) / MiniMapScaleX),
                         vTL.y + ((MiniMapCamPos.position.z - T.position.z) / MiniMapScaleY));
+                Location = new Rect(Pivot.x - 5, Pivot.y - 5, 10, 10);
 
-                // Rotation about the pivot rather than the rect centre; the 180 degree offset
-                // matches the flipped axis.
+                // Rotation about the icon's centre; the 180 degree offset turns the icon art.
                 GUIUtility.RotateAroundPivot(180f + T.eulerAngles.y, Pivot);
                 GUI.DrawTexture(
                     Location,

@@ -133,7 +133,8 @@ public class EffectTests
 		Assert.Equal(new Rect(490, 4, 106, 106), Play.Control("Map").rect);
 		Assert.True(Play.Drawn("MapBack"));
 		GuiControl icon = Play.Control("OrcIcon");
-		Vector2 pivot = new Vector2(543 - 20, 57 - 40);
+		Vector2 pivot = new Vector2(543 + 20, 57 - 40);
+		Assert.Equal(new Rect(pivot.x - 5, pivot.y - 5, 10, 10), icon.rect);
 		Assert.True(Vector3.Distance(new Vector3(pivot.x, pivot.y, 0), icon.matrix.MultiplyPoint(new Vector3(pivot.x, pivot.y, 0))) < 1e-3f);
 		Assert.True(Vector3.Distance(new Vector3(0, -1, 0), icon.matrix.MultiplyVector(Vector3.right)) < 1e-4f);
 		GuiControl player = Play.Control("MapPlayer");
@@ -384,7 +385,7 @@ public class EffectTests
 		Engine.Step(13);
 		Assert.Equal(106 * 0.52f, Play.Control("imgStats2").rect.width, 0);
 		Engine.Step(25);
-		Assert.Equal(0f, Play.Control("imgStats2").rect.width, 0);
+		Assert.Equal(106f, Play.Control("imgStats2").rect.width, 0);
 		Engine.Step(20);
 		Assert.InRange(Play.Control("imgStats2").rect.width, 55f, 105f);
 	}

@@ -211,6 +211,7 @@ public class EnemyTests
 		Assert.False(ai.enabled);
 		Assert.True(spawned.rigidbody.isKinematic);
 		Assert.InRange(spawned.transform.position.y, -39f, -10f);
+		Assert.Equal(600f, spawned.transform.position.z, 3);
 
 		Engine.Step(60);
 		Assert.Equal(0f, spawned.transform.position.y, 1);
