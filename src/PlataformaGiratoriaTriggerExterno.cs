@@ -43,7 +43,7 @@ public class PlataformaGiratoriaTriggerExterno : MonoBehaviour {
 		{
 			normalizado=anim["Nivel3_PlataformaGiratoria"].normalizedTime;
 		}
-		tr.FinRotacion1=anim["Nivel3_PlataformaGiratoria"].length - normalizado;
+		tr.FinRotacion1=anim["Nivel3_PlataformaGiratoria"].length * (1 - normalizado);
 
 		tr.SourceRotation2=tr.TargetRotation1;
 		tr.TargetRotation2=new Vector3(0,350,0);

@@ -561,7 +561,7 @@ public class TPSCameraControllerCS : MonoBehaviour
 				Vector3 newPos;
 				newPos.x=Mathf.SmoothDamp(oldPos.x,finalPos2.x, ref Mode2Data.velocity.x,Mode2Data.smoothLag,Mode2Data.maxSpeed);
 				newPos.z=Mathf.SmoothDamp(oldPos.z,finalPos2.z, ref Mode2Data.velocity.z,Mode2Data.smoothLag,Mode2Data.maxSpeed);
-				newPos.y=Mathf.SmoothDamp(oldPos.y,headPos.y, ref Mode2Data.velocity.y,Mode2Data.smoothLag,Mode2Data.maxSpeed);
+				newPos.y=Mathf.SmoothDamp(oldPos.y,finalPos2.y, ref Mode2Data.velocity.y,Mode2Data.smoothLag,Mode2Data.maxSpeed);
 				
 				//Line of Sight check to see if the camera is blocked from the player
 				RaycastHit hit;

@@ -100,12 +100,13 @@ public class TimedRotator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// After stage 4 is set no branch matches, so the rotation stops updating, though Timer keeps
-	/// growing.
+	/// After stage 4 is set the rotator turns itself off, so the rotation stops updating and no
+	/// more messages are sent.
 	/// </summary>
 	public void ChangeTo4()
 	{
 		SendMessageUpwards ("OnTimedRotationEnd", SendMessageOptions.DontRequireReceiver);
 		CurrentSequence = 4;
+		enabled = false;
 	}
 }

@@ -272,6 +272,7 @@ public class CombatTests
 		Engine.Step(100);
 		Vector3 behind = camera.position - target.position;
 		Assert.Equal(80f, new Vector2(behind.x, behind.z).magnitude, 0);
+		Assert.Equal(25f, behind.y, 0);
 		Assert.Equal(17.4f, camera.eulerAngles.x, 0);
 
 		Level.Camera.Mode = 3;

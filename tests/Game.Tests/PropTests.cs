@@ -1,6 +1,17 @@
 using UnityEngine;
 using Xunit;
 
+// Counts the stages a rotator reports to its object, as the platform's script hears them.
+public class StageListener : MonoBehaviour
+{
+	public int reports;
+
+	void OnTimedRotationChange(int stage)
+	{
+		reports++;
+	}
+}
+
 public class PropTests
 {
 	static readonly Vector3 Far = new Vector3(0, 0, 2000);
@@ -341,12 +352,13 @@ public class PropTests
 		Engine.Step(50);
 		Assert.True(spin.isPlaying);
 
+		StageListener stages = (StageListener)platform.AddComponent(typeof(StageListener));
 		turn.SendMessage("OnExternalTrigger", new BlancoTriggerExternoInfo(null));
 		Engine.Step();
 		Assert.False(platform.animation.isPlaying);
-		Engine.Step(145);
+		Engine.Step(140);
 		Assert.True(platform.transform.eulerAngles.y < 330);
-		Engine.Step(45);
+		Engine.Step(15);
 		Assert.Equal(340f, platform.transform.eulerAngles.y, 0);
 		Engine.Step(100);
 		Assert.Equal(350f, platform.transform.eulerAngles.y, 0);
@@ -358,6 +370,8 @@ public class PropTests
 		Assert.True(turn.AnimatedStuff1.animation.isPlaying);
 		Assert.Equal(WrapMode.Loop, turn.AnimatedStuff1.animation.wrapMode);
 		Assert.False(turn.EngineSound.isPlaying);
+		Engine.Step(10);
+		Assert.Equal(3, stages.reports);
 	}
 
 	[Fact]
