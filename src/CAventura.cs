@@ -215,6 +215,8 @@ public class CAventura: MonoBehaviour
 	
 	 //music
 	 public AudioSource MenuMusic;
+	// The sources a pause or the stats screen paused, played again when play resumes.
+	System.Collections.ArrayList PausedSounds = new System.Collections.ArrayList();
 	 
 	 public AudioClip EndingMusic;
 	 
@@ -866,7 +868,7 @@ public class CAventura: MonoBehaviour
 		Acts[c].Objetivos[2].Descripcion=clsIni.ReadIni(Game.Options.Language,"T21");
 		Acts[c].Objetivos[3].Descripcion=clsIni.ReadIni(Game.Options.Language,"T9");
 		Acts[c].Objetivos[4].Descripcion=clsIni.ReadIni(Game.Options.Language,"T10");
-		Acts[c].Objetivos[4].Descripcion=clsIni.ReadIni(Game.Options.Language,"T20");
+		Acts[c].Objetivos[5].Descripcion=clsIni.ReadIni(Game.Options.Language,"T20");
 		Acts[c].Objetivos[6].Descripcion=clsIni.ReadIni(Game.Options.Language,"T12");
 		Acts[c].Objetivos[6].MensajePuzzleIncompleto=clsIni.ReadIni(Game.Options.Language,"T11");
 		
@@ -925,8 +927,8 @@ public class CAventura: MonoBehaviour
     {
 		Input.ResetInputAxes();
 		Game.MenuActive=active;
-		// Collected before the branch, so the same list is paused here and resumed when the menu
-		// closes.
+		// The sources playing when the menu opens are paused and kept in PausedSounds; only
+		// those resume when it closes.
 		AudioSource[] sounds=(AudioSource[])FindObjectsOfType(typeof(AudioSource));
 		
 		//enable or disable ambient music-> OnSequence & OnPause
@@ -943,8 +945,11 @@ public class CAventura: MonoBehaviour
 			
 			for(int s=0;s<sounds.Length;s++)
 			{
-				if (sounds[s].enabled)
+				if (sounds[s].enabled && sounds[s].isPlaying)
+				{
 					sounds[s].Pause();
+					PausedSounds.Add(sounds[s]);
+				}
 			}
 			// Menu music plays only when the music option is on. The mute option still silences it
 			// through the listener volume.
@@ -982,9 +987,10 @@ public class CAventura: MonoBehaviour
 				if (sounds[s].name=="BackgroundMusic" && !Game.Options.Music)
 					continue;
 				
-				if (sounds[s].enabled)				
+				if (sounds[s].enabled && (PausedSounds.Contains(sounds[s]) || sounds[s].name=="BackgroundMusic"))
 					sounds[s].Play();
 			}
+			PausedSounds.Clear();
 			MenuMusic.enabled=false;
 			
 			// The fade texture is reset to opaque black over the whole screen before "FadeinTrick"
@@ -1038,9 +1044,10 @@ public class CAventura: MonoBehaviour
 
 			for(int s=0;s<sounds.Length;s++)
 			{
-				if (sounds[s].enabled)
+				if (sounds[s].enabled && sounds[s].isPlaying)
 				{
 					sounds[s].Pause();
+					PausedSounds.Add(sounds[s]);
 				}
 			}
 			
@@ -1064,11 +1071,12 @@ public class CAventura: MonoBehaviour
 
 			for(int s=0;s<sounds.Length;s++)
 			{
-				if (sounds[s].enabled)
+				if (sounds[s].enabled && PausedSounds.Contains(sounds[s]))
 				{
 					sounds[s].Play();
 				}
 			}
+			PausedSounds.Clear();
 			
 			MenuMusic.enabled=false;
 			

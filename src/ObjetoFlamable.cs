@@ -67,9 +67,10 @@ public class ObjetoFlamable : MonoBehaviour {
 		}
 		
 		// Destroy takes effect at the end of the frame, so the trigger calls below still receive
-		// this object.
+		// this object. The flames go half a delay later, on their own timer, since this object's
+		// invokes end with it.
 		Destroy(gameObject);
-		Invoke("OnDelete2",DestroyDelay/2);	
+		Destroy(FlameInstance,DestroyDelay/2);	
 		//look for a trigger script attached to this game object
 	    Component[] eventFirers=GetComponents(typeof(AfterHitTrigger));
 	    if(eventFirers!=null)

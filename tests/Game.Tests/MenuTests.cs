@@ -72,6 +72,7 @@ public class MenuTests
 		Assert.Equal("Energy", game.TEXT_ENERGIA);
 		Assert.Equal("The Churches", game.Acts[6].Denominacion);
 		Assert.Equal("Welcome, young wizard.", game.Acts[6].Objetivos[1].HablarConData.Texto[0]);
+		Assert.Equal("Open the way", game.Acts[9].Objetivos[5].Descripcion);
 		Assert.True(Play.Drawn("     Language"));
 	}
 

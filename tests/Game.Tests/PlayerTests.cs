@@ -227,6 +227,7 @@ public class CombatTests
 		CAventura game = Level.Enter();
 		AudioSource music = GameObject.Find("BackgroundMusic").audio;
 		Assert.True(music.isPlaying);
+		AudioSource voice = Level.Sound(new GameObject("Sacerdote61"), "voice");
 
 		Press("Pause", 2);
 		Assert.True(game.Game.MenuActive);
@@ -237,6 +238,7 @@ public class CombatTests
 		Assert.False(game.Game.MenuActive);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(music.isPlaying);
+		Assert.False(voice.isPlaying);
 
 		game.NumeroActo = game.TotalActos - 1;
 		Press("Pause", 2);

@@ -196,6 +196,8 @@ public class PropTests
 		Assert.False(lit.transform.GetChild(0).particleEmitter.emit);
 		Assert.False(barrel);
 		Assert.Equal(Vector3.one, GameObject.Find("Arrow").transform.position);
+		Engine.Step(30);
+		Assert.False(lit);
 	}
 
 	[Fact]
