@@ -588,16 +588,14 @@ public struct Utilidades {
         };
 
         Vector3 d = obb1.pos - obb2.pos;
-        // Two half-diagonals per box, with the forward part flipped, cover the extents along each
-        // axis.
-        Vector3 horizOBB1 = 0.5f * (obb1.right * obb1.size.x + obb1.up * obb1.size.y + obb1.forward * obb1.size.z);
-        Vector3 backVerticalOBB1 = 0.5f * (obb1.right * obb1.size.x + obb1.up * obb1.size.y - obb1.forward * obb1.size.z);
-        Vector3 horizOBB2 = 0.5f * (obb2.right * obb2.size.x + obb2.up * obb2.size.y + obb2.forward * obb2.size.z);
-        Vector3 backVerticalOBB2 = 0.5f * (obb2.right * obb2.size.x + obb2.up * obb2.size.y - obb2.forward * obb2.size.z);
+        // The three half-size axes of each box; a box reaches along a test axis as far as the sum
+        // of their projections.
+        Vector3[] halfOBB1 = { 0.5f * obb1.size.x * obb1.right, 0.5f * obb1.size.y * obb1.up, 0.5f * obb1.size.z * obb1.forward };
+        Vector3[] halfOBB2 = { 0.5f * obb2.size.x * obb2.right, 0.5f * obb2.size.y * obb2.up, 0.5f * obb2.size.z * obb2.forward };
 
         float d1;
-        float[] ra = new float[2];
-        float[] rb = new float[2];
+        float ra;
+        float rb;
         for (uint i = 0; i < 15; i++)
         {
             // Parallel axes give a zero cross product, which cannot separate the boxes, so it is
@@ -607,15 +605,11 @@ public struct Utilidades {
 
             d1 = Vector3.Dot(d, test[i]);
 
-            ra[0] = Vector3.Dot(horizOBB1, test[i]);
-            ra[1] = Vector3.Dot(backVerticalOBB1, test[i]);
-            rb[0] = Vector3.Dot(horizOBB2, test[i]);
-            rb[1] = Vector3.Dot(backVerticalOBB2, test[i]);
+            ra = Mathf.Abs(Vector3.Dot(halfOBB1[0], test[i])) + Mathf.Abs(Vector3.Dot(halfOBB1[1], test[i])) + Mathf.Abs(Vector3.Dot(halfOBB1[2], test[i]));
+            rb = Mathf.Abs(Vector3.Dot(halfOBB2[0], test[i])) + Mathf.Abs(Vector3.Dot(halfOBB2[1], test[i])) + Mathf.Abs(Vector3.Dot(halfOBB2[2], test[i]));
 			
-			// The boxes are separate only if the distance exceeds the summed projections for both
-			// diagonal pairs on some axis.
-			if ((Mathf.Abs(d1) > (Mathf.Abs(ra[0]) + Mathf.Abs(rb[0]))) &&
-				(Mathf.Abs(d1) > (Mathf.Abs(ra[1]) + Mathf.Abs(rb[1]))))
+			// The boxes are separate if the distance exceeds their summed reaches on some axis.
+			if (Mathf.Abs(d1) > ra + rb)
 			{
 				return false;
 			}

@@ -125,7 +125,9 @@ public class PropTests
 		barrier.AddComponent(typeof(Rigidbody));
 		barrier.rigidbody.isKinematic = true;
 		Level.Sound(barrier, "zap");
-		GameObject zone = Level.Trigger("Zona", new Vector3(0, 10, 300), 20);
+		GameObject zone = Level.Trigger("Zona", new Vector3(0, 10, 300), 1);
+		zone.transform.localScale = new Vector3(20, 20, 20);
+		zone.transform.eulerAngles = new Vector3(0, 0, 45);
 		zone.transform.parent = barrier.transform;
 		zone.active = false;
 		ElectricBarrier electric = (ElectricBarrier)barrier.AddComponent(typeof(ElectricBarrier));
@@ -166,6 +168,18 @@ public class PropTests
 		player.position = Far;
 		Engine.Step(160);
 		Assert.Null(player.GetComponent(typeof(PortableElectroShock)));
+
+		// Standing in the zone's tilted box when it comes on shocks at once.
+		for (int i = 0; i < 60 && zone.active; i++)
+		{
+			Engine.Step();
+		}
+		player.position = new Vector3(8, 0, 300);
+		for (int i = 0; i < 60 && !zone.active; i++)
+		{
+			Engine.Step();
+		}
+		Assert.Equal(48f, game.PlayerCharacter.Energy);
 	}
 
 	[Fact]
