@@ -51,10 +51,10 @@ public class MiniMapCreator : MonoBehaviour
             // capture.
             igg.enabled = false;
 
-            yield return 0;
+            yield return new WaitForEndOfFrame();
 
-            // Reads the frame buffer after rendering; the texture must match the screen size taken
-            // at capture.
+            // Reads the frame buffer once this frame is rendered; the texture must match the
+            // screen size taken at capture.
             tex2D.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
             tex2D.Apply();
             Tex = tex2D;

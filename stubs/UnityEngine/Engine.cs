@@ -137,12 +137,13 @@ namespace UnityEngine
 			}
 			Broadcast("Update");
 			RunInvokes();
-			RunCoroutines();
+			RunCoroutines(false);
 			Animation.StepAll();
 			AudioSource.StepAll();
 			Broadcast("LateUpdate");
 			GUI.BeginFrame();
 			Broadcast("OnGUI");
+			RunCoroutines(true);
 			RunDestroys();
 			if (pendingLevel != null)
 			{
@@ -407,7 +408,8 @@ namespace UnityEngine
 			coroutines.Remove(r);
 		}
 
-		static void RunCoroutines()
+		// The end-of-frame pass runs only the routines waiting for it, those that asked this frame too.
+		static void RunCoroutines(bool endOfFrame)
 		{
 			foreach (Routine r in coroutines.ToArray())
 			{
@@ -416,7 +418,7 @@ namespace UnityEngine
 					coroutines.Remove(r);
 					continue;
 				}
-				if (!coroutines.Contains(r) || r.frame == Time.frameCount)
+				if (!coroutines.Contains(r) || (r.wait is WaitForEndOfFrame) != endOfFrame || (r.frame == Time.frameCount && !endOfFrame))
 				{
 					continue;
 				}

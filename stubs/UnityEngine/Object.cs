@@ -500,6 +500,11 @@ namespace UnityEngine
 		internal bool done;
 	}
 
+	// Resumes after this frame's GUI pass.
+	public sealed class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal float seconds;

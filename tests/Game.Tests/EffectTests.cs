@@ -103,12 +103,9 @@ public class EffectTests
 		((MiniMapCreator)new GameObject("MiniMapCreator").AddComponent(typeof(MiniMapCreator))).MapCamera = mapCamera;
 		RenderSettings.fog = true;
 
+		Assert.True(Play.Drawn("ButtonPause"));
 		Engine.Step(2);
-		Assert.False(main.enabled);
-		Assert.True(mapCamera.enabled);
-		Assert.False(gui.enabled);
-		Assert.False(RenderSettings.fog);
-		Engine.Step();
+		Assert.False(Play.Drawn("ButtonPause"));
 		Assert.True(main.enabled && gui.enabled && RenderSettings.fog);
 		Assert.False(mapCamera.enabled);
 		Engine.Step();
