@@ -330,11 +330,19 @@ public class CDijkstra
 		nPathListResult = 1;
 		PathListResult = new ArrayList();
 		PathListResult.Add(NodeDest);
+		var lastNode = -1;
 		while(!bDone) 
 		{	if (CurrNode == NodeSrc) 
 			{ 	bDone = true;
 				break;
 			}
+			
+			// As in the coroutine form: no neighbour matched on the last pass, so the walk is
+			// stuck and the search fails.
+			if (lastNode == CurrNode)
+			{	return false;
+			}
+			lastNode = CurrNode;
 			
 			int nextNode0 = Network.TreeNodeList[CurrNode].NextNode[0];
 			if (nextNode0 >= 0) 
@@ -381,7 +389,7 @@ public class CDijkstra
 			}
 		} //while CurrNode != NodeSrc
 		
-		PathListResult.Add(NodeSrc);
+		// The walk adds NodeSrc as the step that reaches it.
 		PathListResult.Reverse();
 		Solution = PathListResult;
 		return true;
@@ -405,7 +413,8 @@ public class CDijkstra
 	
 	/// <summary>
 	/// Like the Vector3 version, but measures from go's centre of mass, or its CharacterController
-	/// centre, and skips nodes that are hidden behind an object tagged WorldSpawn.
+	/// centre, or its position if it has neither, and skips nodes that are hidden behind an object
+	/// tagged WorldSpawn.
 	/// </summary>
 	public int ScanForNearestNode( GameObject go )
 	{	var minDist=100000000.0f;
@@ -414,10 +423,10 @@ public class CDijkstra
 		// A temporary object is used only to aim the ray with LookAt, and it is destroyed before
 		// returning.
 		var RaycastObj = new GameObject("_TempCDijkstraScanner");
-		Vector3 offset;
+		Vector3 offset = Vector3.zero;
 		if (go.rigidbody)
 		{	offset = go.rigidbody.centerOfMass;
-		} else 
+		} else if (go.GetComponent(typeof( UnityEngine.CharacterController )))
 		{	offset = (go.GetComponent(typeof( UnityEngine.CharacterController )) as UnityEngine.CharacterController).center;
 		}
 		RaycastObj.transform.position = go.transform.position + offset;

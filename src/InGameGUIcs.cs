@@ -884,7 +884,7 @@ public class InGameGUIcs : MonoBehaviour
 				
 				// Si es el control con foco:
 				
-				if (focusedName == btnPrefix + intTabIndex.ToString())
+				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisY != 0.0f)
 				{
 					Input.ResetInputAxes();
 
@@ -904,7 +904,7 @@ public class InGameGUIcs : MonoBehaviour
 			
 				// Si es el control con foco:
 			
-				if (focusedName == btnPrefix + intTabIndex.ToString())
+				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisY != 0.0f)
 				{
 					Input.ResetInputAxes();
 

@@ -82,6 +82,8 @@ public class EnemyTests
 		body.transform.position = new Vector3(30, 0, 30);
 		((CharacterController)body.AddComponent(typeof(CharacterController))).center = new Vector3(0, 10, 0);
 		Assert.Equal(4, search.ScanForNearestNode(body));
+		Assert.Equal(0, search.ScanForNearestNode(new GameObject("Bare")));
+		Assert.Null(GameObject.Find("_TempCDijkstraScanner"));
 		Level.Box("Wall", new Vector3(40, 10, 40), new Vector3(1, 20, 1)).tag = "WorldSpawn";
 		Assert.Equal(0, search.ScanForNearestNode(body));
 	}
