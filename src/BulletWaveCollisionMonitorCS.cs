@@ -113,11 +113,14 @@ public class BulletWaveCollisionMonitorCS : MonoBehaviour {
         }
 		
 		// The impact effect spawns on the target, and it spawns even when the pairing below deals
-		// no damage.
-		BulletEnding = Instantiate(Aventura.WaveEndingTemplate) as GameObject;
+		// no damage; a scene with no adventure object has no effect to spawn.
+		if (Aventura != null)
+		{
+			BulletEnding = Instantiate(Aventura.WaveEndingTemplate) as GameObject;
 		
-        if (BulletEnding != null)
-            BulletEnding.transform.position = (other.transform.position );
+	        if (BulletEnding != null)
+	            BulletEnding.transform.position = (other.transform.position );
+		}
 		
         // Damage passes only between Player and Boss, in either direction.
         if (other.tag == "Boss" && shooter.tag == "Player" || other.tag == "Player" && shooter.tag == "Boss")

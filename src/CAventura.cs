@@ -863,7 +863,7 @@ public class CAventura: MonoBehaviour
 		
 		
 		Acts[c].Objetivos[1].HablarConData.TextoPostMortem=clsIni.ReadIni(Game.Options.Language,"T24");
-		Acts[c].Objetivos[1].HablarConData.AudioPostMortem="Sacerdote61";
+		Acts[c].Objetivos[1].HablarConData.AudioPostMortem="Sacerdote71";
 		Acts[c].Objetivos[1].Descripcion=clsIni.ReadIni(Game.Options.Language,"T19");
 		Acts[c].Objetivos[2].Descripcion=clsIni.ReadIni(Game.Options.Language,"T21");
 		Acts[c].Objetivos[3].Descripcion=clsIni.ReadIni(Game.Options.Language,"T9");

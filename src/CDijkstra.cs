@@ -163,6 +163,7 @@ public class CDijkstra
 			// and the search is reported as failed.
 			if (lastNode == CurrNode)
 			{	bDone = true;
+				Solution = null;
 				Seeking = false;	
 				other.SendMessage("OnSearchFailed",this, SendMessageOptions.DontRequireReceiver);
 				yield break;
@@ -340,7 +341,8 @@ public class CDijkstra
 			// As in the coroutine form: no neighbour matched on the last pass, so the walk is
 			// stuck and the search fails.
 			if (lastNode == CurrNode)
-			{	return false;
+			{	Solution = null;
+				return false;
 			}
 			lastNode = CurrNode;
 			

@@ -64,7 +64,7 @@ public class CGUIAnimatedTexture {
 	public void Init(int CurrentFrame)
 	{
 		p_curFrameTime=GetAvailTime();
-		p_curFrame=Mathf.Clamp(CurrentFrame,0,frames);
+		p_curFrame=Mathf.Clamp(CurrentFrame,0,frames-1);
 		Initialized=true;
 		
 	}

@@ -49,9 +49,10 @@ public class CIniFile
 				keyValueCount=0;
 			}
 			// The split uses the untrimmed line and keeps only the first two parts, so any text
-			// after a second '=' is dropped. Values are not trimmed.
+			// after a second '=' is dropped. Values are not trimmed. Pairs before the first section
+			// are skipped.
 			var keyValue=line.Split("="[0]);
-			if(keyValue.Length>=2)
+			if(keyValue.Length>=2 && sectionCount>=0)
 			{	(TextsIni.Sections[sectionCount] as IniSection_t).KeyValuePairs.Add(new IniKeyValue_t(keyValue[0].Trim(),keyValue[1]));
 				++keyValueCount;
 			}

@@ -56,7 +56,7 @@ public class ElectricBarrier : MonoBehaviour  {
 				PortableElectroShock paralizador = other.gameObject.AddComponent(typeof(PortableElectroShock)) as PortableElectroShock;
 				// Adds a shock component lasting 3, using the barrier's ray template and audio
 				// clip.
-				paralizador.Init( 3, RayoTemplate, audio.clip );
+				paralizador.Init( 3, RayoTemplate, audio != null ? audio.clip : null );
 				
 				
 				Component[] TriggersAfter = GetComponents(typeof(AfterHitTrigger));

@@ -612,9 +612,8 @@ public class EnemyAI : MonoBehaviour
 		
 		Utilidades.PlayClipAtPoint (HurtAudio.clip, this.transform.position, 1f, 50f, 150f, 1f);
 		 
-		// Energy has to drop below zero, so landing exactly on zero counts as still alive. Dead
-		// makes sure the death handling runs only once.
-		if (characterInfo.Energy < 0)
+		// Reaching zero energy kills. Dead makes sure the death handling runs only once.
+		if (characterInfo.Energy <= 0)
 		{
 			characterInfo.Energy = 0;
 			if (!Dead)
@@ -656,9 +655,9 @@ public class EnemyAI : MonoBehaviour
 
 	public void OnAnimationEnd(String SomeValue)
 	{
-		// This flag is set for every clip's event, including hurt and death, so a hurt ending can
-		// also complete a pending attack.
-		AnimationEndCalled = true;
+		// Only the fire clip's event completes a pending attack.
+		if (SomeValue == FireAnimationName)
+			AnimationEndCalled = true;
 		if (SomeValue == Death1AnimationName)
 		{
 			BulletEnding = Instantiate(Aventura.FireLineEndingTemplate) as GameObject;

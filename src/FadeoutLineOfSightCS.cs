@@ -65,7 +65,7 @@ public class FadeoutLineOfSightCS : MonoBehaviour
                 
                 try
                 {
-				    if(info.originalMaterials[i].HasProperty("color"))
+				    if(info.originalMaterials[i].HasProperty("_Color"))
                     {
 					    m.color = info.originalMaterials[i].color;
                         m.color = new Color(m.color.r, m.color.g, m.color.b, 1);
@@ -139,7 +139,7 @@ public class FadeoutLineOfSightCS : MonoBehaviour
 					    
                         try
                         {
-					        if(info.originalMaterials[i].HasProperty("color"))
+					        if(info.originalMaterials[i].HasProperty("_Color"))
                             {
 						        m2.color = info.originalMaterials[i].color;
                                 m2.color = new Color(m2.color.r, m2.color.g, m2.color.b, 1);

@@ -94,7 +94,7 @@ public class HighScores : MonoBehaviour
 		{	
 			if (hs_get.error != null)
 			{
-				HighScoreString = string.Empty;
+				HighScoreString = "#Error Loading Scores.";
 			}
 			else
 			{

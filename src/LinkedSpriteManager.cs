@@ -71,9 +71,10 @@ public class LinkedSpriteManager : SpriteManager
                 tempSprite = (Sprite)playingAnimations[i];
                 if (!tempSprite.StepAnim(animTimeElapsed))
                 {
-                    // Removing inside the forward loop shifts the next item into slot i, so that
-                    // sprite skips this frame's step.
+                    // Removing inside the forward loop shifts the next item into slot i, so i
+                    // steps back for it.
                     playingAnimations.Remove(tempSprite);
+                    i--;
                 }
             }
 

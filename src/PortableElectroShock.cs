@@ -41,7 +41,8 @@ public class PortableElectroShock : MonoBehaviour {
 
 			// Parenting makes the bolt follow this object.
 			RayoInstance[0].transform.parent=transform;
-			Utilidades.PlayClipAtPoint(SoundFx,transform);
+			if (SoundFx != null)
+				Utilidades.PlayClipAtPoint(SoundFx,transform);
 
 		Invoke("DestroyMe",DestroyDelay);
 	}

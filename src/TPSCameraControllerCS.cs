@@ -127,7 +127,7 @@ public class TPSCameraControllerCS : MonoBehaviour
 		Mode2Data.smoothLag=0.25f;
 		Mode2Data.maxSpeed=1000.0f;
 		Mode2Data.snapLag=0.5f;
-		Mode2Data.clampHeadPositionScreenSpace=75.0f;
+		Mode2Data.clampHeadPositionScreenSpace=0.75f;
 		// A mask of 0 selects no layers; the linecasts shown do not use this mask.
 		Mode2Data.lineOfSightMask=0;
 		Mode2Data.isSnapping=false;
@@ -625,8 +625,8 @@ public class TPSCameraControllerCS : MonoBehaviour
 
 			//Clamp head position to the viewport
 			Ray hcRay=camera.ViewportPointToRay(new Vector3(0.5f,0.5f,1.0f));
-			// Viewport y normally runs from 0 to 1, so the value 75 set in InitMode2 aims this ray
-			// far above the top of the screen.
+			// Viewport y runs from 0 to 1; 0.75 aims this ray a quarter of the screen above the
+			// centre.
 			Ray clampedHeadPos=camera.ViewportPointToRay(new Vector3(0.5f,Mode2Data.clampHeadPositionScreenSpace,1.0f));
 			
 			Vector3 hfPt1=hcRay.GetPoint(Mode2Data.distance);
@@ -723,12 +723,12 @@ public class TPSCameraControllerCS : MonoBehaviour
 	
 	float Mode2_AngleDistance(float a, float b)
 	{
-		// Both angles are wrapped to 0..360 before subtracting, but the wrap itself is not taken
-		// into account: 359 and 1 give 358, not 2, so the within-3-degree checks fail near north.
+		// Both angles are wrapped to 0..360, and the distance is taken the short way round: 359
+		// and 1 give 2.
 		a=Mathf.Repeat(a,360);
 		b=Mathf.Repeat(b,360);
 		
-		return Mathf.Abs(b-a);
+		return Mathf.Abs(Mathf.DeltaAngle(a,b));
 	}
 /*----------
  MODE 2 | ENDS HERE

@@ -689,7 +689,7 @@ public class TPSPlayerCharacterCS : MonoBehaviour {
 		
 		if (JakAndDexterData.CanProtect)
 		{
-		    if (Input.GetButtonDown("Protect") || Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
+		    if (Input.GetButton("Protect") || Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
 			{
 				if (JakAndDexterData.fireing == false)
 				{
@@ -769,8 +769,8 @@ public class TPSPlayerCharacterCS : MonoBehaviour {
 			JakAndDexterData.inAirVelocity = Vector3.zero;
 			if (JakAndDexterData.jumping) {
 				JakAndDexterData.jumping = false;
-				JakAndDexterData.extraJumping = false;
 			}
+			JakAndDexterData.extraJumping = false;
 		}
 	}
 	

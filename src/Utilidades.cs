@@ -277,8 +277,8 @@ public struct Utilidades {
 	/// SOUND STUFF
 	public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume, float MinDistance, float MaxDistance, float Pitch)
     {
-		// Each call creates its own audio object, which is destroyed once the clip length has
-		// passed; a clip played with pitch below 1 runs longer than that and is cut off.
+		// Each call creates its own audio object, which is destroyed once the clip has played at
+		// its pitch.
 		GameObject obj = new GameObject ("One shot audio" );
 		obj.transform.position = position;
 
@@ -296,7 +296,7 @@ public struct Utilidades {
 		
 		source.Play ();
 
-		Object.Destroy (obj, clip.length);
+		Object.Destroy (obj, clip.length / Pitch);
     }
 	
 	
@@ -336,7 +336,7 @@ public struct Utilidades {
 		
 		source.Play ();
 
-		Object.Destroy (obj, clip.length);
+		Object.Destroy (obj, clip.length / pitch);
     }
 	
 	public static void PlayClipAtPoint(AudioClip clip)
