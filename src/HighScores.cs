@@ -94,7 +94,7 @@ public class HighScores : MonoBehaviour
 		{	
 			if (hs_get.error != null)
 			{
-				HighScoreString = "#Error Loading Scores.";
+				HighScoreString = string.Empty;
 			}
 			else
 			{
