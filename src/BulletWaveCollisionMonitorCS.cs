@@ -118,8 +118,8 @@ public class BulletWaveCollisionMonitorCS : MonoBehaviour {
 		{
 			BulletEnding = Instantiate(Aventura.WaveEndingTemplate) as GameObject;
 		
-	        if (BulletEnding != null)
-	            BulletEnding.transform.position = (other.transform.position );
+			if (BulletEnding != null)
+				BulletEnding.transform.position = (other.transform.position );
 		}
 		
         // Damage passes only between Player and Boss, in either direction.
