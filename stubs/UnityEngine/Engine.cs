@@ -408,7 +408,8 @@ namespace UnityEngine
 			coroutines.Remove(r);
 		}
 
-		// The end-of-frame pass runs only the routines waiting for it, those that asked this frame too.
+		// The end-of-frame pass resumes only routines waiting on WaitForEndOfFrame, even those that
+		// yielded it this frame.
 		static void RunCoroutines(bool endOfFrame)
 		{
 			foreach (Routine r in coroutines.ToArray())
