@@ -814,8 +814,6 @@ public class InGameGUIcs : MonoBehaviour
 		
 		int intTabIndex = 0;
 		
-		GUILayoutOption[] none = new GUILayoutOption[0];
-		
 		GUILayout.BeginArea(new Rect(20, 20, Screen.width - 40, Screen.height - 50));
 			
 		// Usar cualquier otro eje para el control del focus
@@ -824,11 +822,11 @@ public class InGameGUIcs : MonoBehaviour
 
 		// Opciones:
 		
-		GUILayout.Label(Aventura.TEXT_OPCIONES, GUI.skin.GetStyle("RedTitle1"), none);
+		GUILayout.Label(Aventura.TEXT_OPCIONES, GUI.skin.GetStyle("RedTitle1"));
 
 			// Lenguaje:
 		
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 
 				// Ttulo:
 			
@@ -838,11 +836,11 @@ public class InGameGUIcs : MonoBehaviour
 			
 				// A label is highlighted when the control registered right after it has focus, so
 				// it uses intTabIndex + 1.
-				GUILayout.Label("     " + Aventura.TEXT_LANGUAGE, GUI.skin.GetStyle(focusedName == btnPrefix + (intTabIndex + 1).ToString() ? "SelectedToolbar" : "UnselectedLabel"), none);
+				GUILayout.Label("     " + Aventura.TEXT_LANGUAGE, GUI.skin.GetStyle(focusedName == btnPrefix + (intTabIndex + 1).ToString() ? "SelectedToolbar" : "UnselectedLabel"));
 
 				AddControl(ref intTabIndex, btnPrefix);
 			
-				iSelectedLanguage = GUILayout.Toolbar(iSelectedLanguage, LanguageOpt, GUI.skin.GetStyle("Toggle"), new GUILayoutOption[0]);
+				iSelectedLanguage = GUILayout.Toolbar(iSelectedLanguage, LanguageOpt, GUI.skin.GetStyle("Toggle"));
 			
 				// Si es el control con foco:
 			
@@ -876,11 +874,11 @@ public class InGameGUIcs : MonoBehaviour
 		
 			// Sonido:
 
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 		
 				AddControl(ref intTabIndex, btnPrefix);
 		
-				bool bMute = GUILayout.Toggle(Aventura.Game.Options.Mute, Aventura.TEXT_MUTE, none);
+				bool bMute = GUILayout.Toggle(Aventura.Game.Options.Mute, Aventura.TEXT_MUTE);
 				
 				// Si es el control con foco:
 				
@@ -900,7 +898,7 @@ public class InGameGUIcs : MonoBehaviour
 
 				AddControl(ref intTabIndex, btnPrefix);
 
-				bool bMusic = GUILayout.Toggle(Aventura.Game.Options.Music, Aventura.TEXT_MUSIC, none);
+				bool bMusic = GUILayout.Toggle(Aventura.Game.Options.Music, Aventura.TEXT_MUSIC);
 			
 				// Si es el control con foco:
 			
@@ -920,9 +918,9 @@ public class InGameGUIcs : MonoBehaviour
 			
 			// Velocidad:
 
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 		
-				GUILayout.Label("     " + Aventura.TEXT_SENSITIVITY, GUI.skin.GetStyle(focusedName == btnPrefix + (intTabIndex + 1).ToString() ? "SelectedToolbar" : "UnselectedLabel"), none);
+				GUILayout.Label("     " + Aventura.TEXT_SENSITIVITY, GUI.skin.GetStyle(focusedName == btnPrefix + (intTabIndex + 1).ToString() ? "SelectedToolbar" : "UnselectedLabel"));
 
 				GUIStyle style1 = new GUIStyle(GUI.skin.GetStyle("horizontalslider"));
 
@@ -932,7 +930,7 @@ public class InGameGUIcs : MonoBehaviour
 
 				AddControl(ref intTabIndex, btnPrefix);
 				
-				float fSensitivity = GUILayout.HorizontalSlider(Aventura.Game.Options.PlayerRotateSpeed, Aventura.Game.Options.PlayerRotateMinSpeed, Aventura.Game.Options.PlayerRotateMaxSpeed, style1, style2, none);
+				float fSensitivity = GUILayout.HorizontalSlider(Aventura.Game.Options.PlayerRotateSpeed, Aventura.Game.Options.PlayerRotateMinSpeed, Aventura.Game.Options.PlayerRotateMaxSpeed, style1, style2);
 
 				// Si es el control con foco:
 			
@@ -976,9 +974,9 @@ public class InGameGUIcs : MonoBehaviour
 
 			// Sensibilidad de la vista:
 		
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 		
-				GUILayout.Label("     " + Aventura.TEXT_CAMERA_SENSITIVITY, GUI.skin.GetStyle(focusedName == btnPrefix + (intTabIndex + 1).ToString() ? "SelectedToolbar" : "UnselectedLabel"), none);
+				GUILayout.Label("     " + Aventura.TEXT_CAMERA_SENSITIVITY, GUI.skin.GetStyle(focusedName == btnPrefix + (intTabIndex + 1).ToString() ? "SelectedToolbar" : "UnselectedLabel"));
 
 				GUIStyle style3 = new GUIStyle(GUI.skin.GetStyle("horizontalslider"));
 
@@ -988,7 +986,7 @@ public class InGameGUIcs : MonoBehaviour
 
 				AddControl(ref intTabIndex, btnPrefix);
 			
-				float fSensitivity2 = GUILayout.HorizontalSlider(Aventura.Game.Options.CameraRotateSpeed, Aventura.Game.Options.CameraRotateMinSpeed, Aventura.Game.Options.CameraRotateMaxSpeed, style3, style4, none);
+				float fSensitivity2 = GUILayout.HorizontalSlider(Aventura.Game.Options.CameraRotateSpeed, Aventura.Game.Options.CameraRotateMinSpeed, Aventura.Game.Options.CameraRotateMaxSpeed, style3, style4);
 			
 				// Si es el control con foco:
 			
@@ -1050,9 +1048,7 @@ public class InGameGUIcs : MonoBehaviour
 	{
 		GUILayout.BeginArea(new Rect(20, Screen.height - 100, Screen.width - 40, 100));
 
-		GUILayoutOption[] none = new GUILayoutOption[0];
-			
-		GUILayout.Label(Aventura.TEXT_CARGANDO, GUI.skin.GetStyle("WhiteTitle"), none);
+		GUILayout.Label(Aventura.TEXT_CARGANDO, GUI.skin.GetStyle("WhiteTitle"));
 
 		GUILayout.EndArea();	
 	}
@@ -1069,11 +1065,9 @@ public class InGameGUIcs : MonoBehaviour
 
 		GUILayout.BeginArea(new Rect(20, 20, Screen.width - 40, Screen.height - 50));
 			
-		GUILayoutOption[] none = new GUILayoutOption[0];
-		
-		GUILayout.Label(Aventura.TEXT_AYUDA, GUI.skin.GetStyle("RedTitle1"), none);
+		GUILayout.Label(Aventura.TEXT_AYUDA, GUI.skin.GetStyle("RedTitle1"));
 
-		GUILayout.Label(strHelp, GUI.skin.GetStyle("NormalText"), none);
+		GUILayout.Label(strHelp, GUI.skin.GetStyle("NormalText"));
 	
 		GUILayout.EndArea();
 				
@@ -1138,7 +1132,7 @@ public class InGameGUIcs : MonoBehaviour
 				// so the rest of the table is dropped for that frame.
 				try
 				{					
-					GUILayout.Label("\n" + Aventura.TEXT_HIGH_SCORES + ":   " + Aventura.highScores.FadeingScore.Caption, styleTransLeft, new GUILayoutOption[0]);
+					GUILayout.Label("\n" + Aventura.TEXT_HIGH_SCORES + ":   " + Aventura.highScores.FadeingScore.Caption, styleTransLeft);
 					
 					for (int i = 0; i < strTrozos.Length; i ++)
 					{
@@ -1146,9 +1140,9 @@ public class InGameGUIcs : MonoBehaviour
 			
 						if (strAux.Length == 3)	
 						{
-							GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+							GUILayout.BeginHorizontal();
 							
-							GUILayout.Label(strAux[0] + "  " + strAux[1], styleTransLeft, new GUILayoutOption[0]);
+							GUILayout.Label(strAux[0] + "  " + strAux[1], styleTransLeft);
 			
 							if (Aventura.highScores.guiScoreType == HighScores.ScoreType.stTime)
 							{
@@ -1158,11 +1152,11 @@ public class InGameGUIcs : MonoBehaviour
 								// the display.
 								date = date.AddSeconds(int.Parse(strAux[2]));
 						
-								GUILayout.Label(date.Minute + ":" + string.Format("{0:00}", date.Second), styleTransRight, new GUILayoutOption[0]);
+								GUILayout.Label(date.Minute + ":" + string.Format("{0:00}", date.Second), styleTransRight);
 							}
 							else
 							{
-								GUILayout.Label(strAux[2], styleTransRight, new GUILayoutOption[0]);
+								GUILayout.Label(strAux[2], styleTransRight);
 							}
 
 							GUILayout.EndHorizontal();
@@ -1307,11 +1301,11 @@ public class InGameGUIcs : MonoBehaviour
 
 			GUILayout.BeginArea(new Rect(290, 71, 300, 200));
 
-			GUILayout.Label(Aventura.TEXT_SCORES, GUI.skin.GetStyle("RedTitle1"), new GUILayoutOption[0]);
+			GUILayout.Label(Aventura.TEXT_SCORES, GUI.skin.GetStyle("RedTitle1"));
 
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 
-			GUILayout.Label(Aventura.TEXT_TIME_SCORE, GUI.skin.GetStyle("SmallTextLeft"), new GUILayoutOption[0]);
+			GUILayout.Label(Aventura.TEXT_TIME_SCORE, GUI.skin.GetStyle("SmallTextLeft"));
 			
 			System.DateTime myDateTime = new System.DateTime(1, 1, 1, 0, 0, 0);
 			
@@ -1319,28 +1313,28 @@ public class InGameGUIcs : MonoBehaviour
 			
 			string strTiempo = myDateTime.Minute + ":" + string.Format("{0:00}", myDateTime.Second);
 			
-			GUILayout.Label(strTiempo, GUI.skin.GetStyle("SmallTextRight"), new GUILayoutOption[0]);
+			GUILayout.Label(strTiempo, GUI.skin.GetStyle("SmallTextRight"));
 
 			GUILayout.EndHorizontal();
 
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 
-			GUILayout.Label(Aventura.TEXT_KILL_SCORE, GUI.skin.GetStyle("SmallTextLeft"), new GUILayoutOption[0]);
-			GUILayout.Label(Aventura.GlobalScore.totalKills.ToString(), GUI.skin.GetStyle("SmallTextRight"), new GUILayoutOption[0]);
-
-			GUILayout.EndHorizontal();
-
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-
-			GUILayout.Label(Aventura.TEXT_COLL_SCORE, GUI.skin.GetStyle("SmallTextLeft"), new GUILayoutOption[0]);
-			GUILayout.Label(Aventura.GlobalScore.totalCollect.ToString(), GUI.skin.GetStyle("SmallTextRight"), new GUILayoutOption[0]);
+			GUILayout.Label(Aventura.TEXT_KILL_SCORE, GUI.skin.GetStyle("SmallTextLeft"));
+			GUILayout.Label(Aventura.GlobalScore.totalKills.ToString(), GUI.skin.GetStyle("SmallTextRight"));
 
 			GUILayout.EndHorizontal();
 
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 
-			GUILayout.Label(Aventura.TEXT_MONEY, GUI.skin.GetStyle("SmallTextLeft"), new GUILayoutOption[0]);
-			GUILayout.Label(Aventura.GlobalScore.totalMoney.ToString(), GUI.skin.GetStyle("SmallTextRight"), new GUILayoutOption[0]);
+			GUILayout.Label(Aventura.TEXT_COLL_SCORE, GUI.skin.GetStyle("SmallTextLeft"));
+			GUILayout.Label(Aventura.GlobalScore.totalCollect.ToString(), GUI.skin.GetStyle("SmallTextRight"));
+
+			GUILayout.EndHorizontal();
+
+			GUILayout.BeginHorizontal();
+
+			GUILayout.Label(Aventura.TEXT_MONEY, GUI.skin.GetStyle("SmallTextLeft"));
+			GUILayout.Label(Aventura.GlobalScore.totalMoney.ToString(), GUI.skin.GetStyle("SmallTextRight"));
 
 			GUILayout.EndHorizontal();
 
@@ -1372,13 +1366,13 @@ public class InGameGUIcs : MonoBehaviour
 
 			if (!Aventura.GlobalScore.saved)
 			{
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 	
-				GUILayout.Label(Aventura.TEXT_PLAYER_NAME + ":", GUI.skin.GetStyle("SmallTextLeft"), new GUILayoutOption[0]);
+				GUILayout.Label(Aventura.TEXT_PLAYER_NAME + ":", GUI.skin.GetStyle("SmallTextLeft"));
 		
 				AddControl(ref intTabIndex, btnPrefix);
 		
-				Aventura.PlayerName = GUILayout.TextField(Aventura.PlayerName, 50, GUI.skin.GetStyle("NormalText"), new GUILayoutOption[0]);
+				Aventura.PlayerName = GUILayout.TextField(Aventura.PlayerName, 50, GUI.skin.GetStyle("NormalText"));
 		
 				GUILayout.EndHorizontal();
 		
@@ -1387,7 +1381,7 @@ public class InGameGUIcs : MonoBehaviour
 				ShowVirtualKeyboard(ref intTabIndex);
 			}
 
-			GUILayout.Label(Aventura.TEXT_CONTINUARA, GUI.skin.GetStyle("SmallTextLeft"), new GUILayoutOption[0]);
+			GUILayout.Label(Aventura.TEXT_CONTINUARA, GUI.skin.GetStyle("SmallTextLeft"));
 		}
 
 		GUILayout.EndArea();
@@ -1966,208 +1960,208 @@ public class InGameGUIcs : MonoBehaviour
 			
 				if (VirtualKeyboardCaps)
 				{	
-					GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+					GUILayout.BeginHorizontal();
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("Q", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("Q", SquareButton))
 						{
 							Aventura.PlayerName += "Q";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("W", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("W", SquareButton))
 						{
 							Aventura.PlayerName += "W";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("E", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("E", SquareButton))
 						{
 							Aventura.PlayerName += "E";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("R", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("R", SquareButton))
 						{
 							Aventura.PlayerName += "R";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("T", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("T", SquareButton))
 						{
 							Aventura.PlayerName += "T";
 						}	
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("Y", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("Y", SquareButton))
 						{
 							Aventura.PlayerName += "Y";
 						}
 
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("U", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("U", SquareButton))
 						{
 							Aventura.PlayerName += "U";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("I", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("I", SquareButton))
 						{
 							Aventura.PlayerName += "I";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("O", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("O", SquareButton))
 						{
 							Aventura.PlayerName += "O";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("P", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("P", SquareButton))
 						{
 							Aventura.PlayerName += "P";
 						}
 						
 					GUILayout.EndHorizontal();
 							
-					GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+					GUILayout.BeginHorizontal();
 					
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("A", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("A", SquareButton))
 						{
 							Aventura.PlayerName += "A";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("S", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("S", SquareButton))
 						{
 							Aventura.PlayerName += "S";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("D", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("D", SquareButton))
 						{
 							Aventura.PlayerName += "D";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("F", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("F", SquareButton))
 						{
 							Aventura.PlayerName += "F";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("G", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("G", SquareButton))
 						{
 							Aventura.PlayerName += "G";
 						}	
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("H", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("H", SquareButton))
 						{
 							Aventura.PlayerName += "H";
 						}
 	
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("J", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("J", SquareButton))
 						{
 							Aventura.PlayerName += "J";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("K", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("K", SquareButton))
 						{
 							Aventura.PlayerName += "K";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("L", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("L", SquareButton))
 						{
 							Aventura.PlayerName += "L";
 						}			
 			
 					GUILayout.EndHorizontal();
 							
-					GUILayout.BeginHorizontal(new GUILayoutOption[0]);				
+					GUILayout.BeginHorizontal();				
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("/\\", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("/\\", SquareButton))
 						{
 							VirtualKeyboardCaps = false;
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("Z", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("Z", SquareButton))
 						{
 							Aventura.PlayerName += "Z";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("X", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("X", SquareButton))
 						{
 							Aventura.PlayerName += "X";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("C", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("C", SquareButton))
 						{
 							Aventura.PlayerName += "C";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("V", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("V", SquareButton))
 						{
 							Aventura.PlayerName += "V";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("B", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("B", SquareButton))
 						{
 							Aventura.PlayerName += "B";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("N", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("N", SquareButton))
 						{
 							Aventura.PlayerName += "N";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("M", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("M", SquareButton))
 						{
 							Aventura.PlayerName += "M";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("<=", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("<=", SquareButton))
 						{
 							// Backspace on an empty name leaves it empty instead of calling
 							// Remove(-1).
@@ -2176,28 +2170,28 @@ public class InGameGUIcs : MonoBehaviour
 					
 					GUILayout.EndHorizontal();
 					
-					GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+					GUILayout.BeginHorizontal();
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
 						// Key presses take effect on the next frame's layout. Changing the page or
 						// the caps state changes how many controls exist, and with it the tab
 						// numbering.
-						if (GUILayout.Button(".?123", RectButton, new GUILayoutOption[0]))
+						if (GUILayout.Button(".?123", RectButton))
 						{
 							VirtualKeyboardPage = 1;
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("space", RectButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("space", RectButton))
 						{
 							Aventura.PlayerName += " ";
 						}
 
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button(Aventura.TEXT_SAVE_SCORE, RectButton, new GUILayoutOption[0]))
+						if (GUILayout.Button(Aventura.TEXT_SAVE_SCORE, RectButton))
 						{
 							GuardarPuntaje();
 						}
@@ -2206,233 +2200,233 @@ public class InGameGUIcs : MonoBehaviour
 				}
 				else
 				{
-					GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+					GUILayout.BeginHorizontal();
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("q", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("q", SquareButton))
 						{
 							Aventura.PlayerName += "q";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("w", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("w", SquareButton))
 						{
 							Aventura.PlayerName += "w";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("e", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("e", SquareButton))
 						{
 							Aventura.PlayerName += "e";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("r", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("r", SquareButton))
 						{
 							Aventura.PlayerName += "r";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("t", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("t", SquareButton))
 						{
 							Aventura.PlayerName += "t";
 						}	
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("y", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("y", SquareButton))
 						{
 							Aventura.PlayerName += "y";
 						}
 
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("u", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("u", SquareButton))
 						{
 							Aventura.PlayerName += "u";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("i", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("i", SquareButton))
 						{
 							Aventura.PlayerName += "i";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("o", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("o", SquareButton))
 						{
 							Aventura.PlayerName += "o";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("p", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("p", SquareButton))
 						{
 							Aventura.PlayerName += "p";
 						}
 						
 					GUILayout.EndHorizontal();
 							
-					GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+					GUILayout.BeginHorizontal();
 				
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("a", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("a", SquareButton))
 						{
 							Aventura.PlayerName += "a";
 						}
 					
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("s", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("s", SquareButton))
 						{
 							Aventura.PlayerName += "s";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("d", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("d", SquareButton))
 						{
 							Aventura.PlayerName += "d";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("f", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("f", SquareButton))
 						{
 							Aventura.PlayerName += "f";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("g", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("g", SquareButton))
 						{
 							Aventura.PlayerName += "g";
 						}	
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("h", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("h", SquareButton))
 						{
 							Aventura.PlayerName += "h";
 						}
 	
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("j", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("j", SquareButton))
 						{
 							Aventura.PlayerName += "j";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("k", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("k", SquareButton))
 						{
 							Aventura.PlayerName += "k";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("l", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("l", SquareButton))
 						{
 							Aventura.PlayerName += "l";
 						}
 		
 					GUILayout.EndHorizontal();
 
-					GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+					GUILayout.BeginHorizontal();
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("/\\", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("/\\", SquareButton))
 						{
 							VirtualKeyboardCaps = true;
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("z", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("z", SquareButton))
 						{
 							Aventura.PlayerName += "z";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("x", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("x", SquareButton))
 						{
 							Aventura.PlayerName += "x";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("c", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("c", SquareButton))
 						{
 							Aventura.PlayerName += "c";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("v", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("v", SquareButton))
 						{
 							Aventura.PlayerName += "v";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("b", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("b", SquareButton))
 						{
 							Aventura.PlayerName += "b";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("n", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("n", SquareButton))
 						{
 							Aventura.PlayerName += "n";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("m", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("m", SquareButton))
 						{
 							Aventura.PlayerName += "m";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("<=", SquareButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("<=", SquareButton))
 						{
 							Aventura.PlayerName = Aventura.PlayerName.Length > 0 ? Aventura.PlayerName.Remove(Aventura.PlayerName.Length - 1) : string.Empty;
 						}
 					
 					GUILayout.EndHorizontal();
 					
-					GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+					GUILayout.BeginHorizontal();
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button(".?123", RectButton, new GUILayoutOption[0]))
+						if (GUILayout.Button(".?123", RectButton))
 						{
 							VirtualKeyboardPage = 1;
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button("space", RectButton, new GUILayoutOption[0]))
+						if (GUILayout.Button("space", RectButton))
 						{
 							Aventura.PlayerName += " ";
 						}
 						
 						AddControl(ref intTabIndex, kbPrefix);
 						
-						if (GUILayout.Button(Aventura.TEXT_SAVE_SCORE, RectButton, new GUILayoutOption[0]))
+						if (GUILayout.Button(Aventura.TEXT_SAVE_SCORE, RectButton))
 						{
 							GuardarPuntaje();
 						}
@@ -2446,226 +2440,226 @@ public class InGameGUIcs : MonoBehaviour
 			{	
 				// Nmeros (123):
 				
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 		
 					AddControl(ref intTabIndex, kbPrefix);
 				
-					if (GUILayout.Button("1", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("1", SquareButton))
 					{
 						Aventura.PlayerName += "1";
 					}
 	
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("2", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("2", SquareButton))
 					{
 						Aventura.PlayerName += "2";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("3", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("3", SquareButton))
 					{
 						Aventura.PlayerName += "3";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("4", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("4", SquareButton))
 					{
 						Aventura.PlayerName += "4";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("5", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("5", SquareButton))
 					{
 						Aventura.PlayerName += "5";
 					}	
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("6", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("6", SquareButton))
 					{
 						Aventura.PlayerName += "6";
 					}
 
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("7", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("7", SquareButton))
 					{
 						Aventura.PlayerName += "7";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("8", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("8", SquareButton))
 					{
 						Aventura.PlayerName += "8";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("9", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("9", SquareButton))
 					{
 						Aventura.PlayerName += "9";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("0", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("0", SquareButton))
 					{
 						Aventura.PlayerName += "0";
 					}
 					
 				GUILayout.EndHorizontal();
 						
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("-", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("-", SquareButton))
 					{
 						Aventura.PlayerName += "-";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("/", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("/", SquareButton))
 					{
 						Aventura.PlayerName += "/";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(":", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(":", SquareButton))
 					{
 						Aventura.PlayerName += ":";
 					}
 
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(";", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(";", SquareButton))
 					{
 						Aventura.PlayerName += ";";
 					}	
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("(", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("(", SquareButton))
 					{
 						Aventura.PlayerName += "(";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(")", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(")", SquareButton))
 					{
 						Aventura.PlayerName += ")";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("$", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("$", SquareButton))
 					{
 						Aventura.PlayerName += "$";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("&", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("&", SquareButton))
 					{
 						Aventura.PlayerName += "&";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("@", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("@", SquareButton))
 					{
 						Aventura.PlayerName += "@";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("\"", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("\"", SquareButton))
 					{
 						Aventura.PlayerName += "\"";
 					}
 					
 				GUILayout.EndHorizontal();
 				
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("#+=", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("#+=", SquareButton))
 					{
 						VirtualKeyboardPage = 2;
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(".", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(".", SquareButton))
 					{
 						Aventura.PlayerName += ".";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(",", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(",", SquareButton))
 					{
 						Aventura.PlayerName += ",";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("?", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("?", SquareButton))
 					{
 						Aventura.PlayerName += "?";
 					}	
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("!", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("!", SquareButton))
 					{
 						Aventura.PlayerName += "!";
 					}
 
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("'", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("'", SquareButton))
 					{
 						Aventura.PlayerName += "'";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("<=", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("<=", SquareButton))
 					{
 						Aventura.PlayerName = Aventura.PlayerName.Length > 0 ? Aventura.PlayerName.Remove(Aventura.PlayerName.Length - 1) : string.Empty;
 					}
 				
 				GUILayout.EndHorizontal();
 				
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("ABC", RectButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("ABC", RectButton))
 					{
 						VirtualKeyboardPage = 0;
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("space", RectButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("space", RectButton))
 					{
 						Aventura.PlayerName += " ";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(Aventura.TEXT_SAVE_SCORE, RectButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(Aventura.TEXT_SAVE_SCORE, RectButton))
 					{
 						GuardarPuntaje();
 					}
@@ -2678,226 +2672,226 @@ public class InGameGUIcs : MonoBehaviour
 			{
 				// Nmeros y Smbolos (#+=)
 				
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 		
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("[", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("[", SquareButton))
 					{
 						Aventura.PlayerName += "[";
 					}
 	
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("]", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("]", SquareButton))
 					{
 						Aventura.PlayerName += "]";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("{", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("{", SquareButton))
 					{
 						Aventura.PlayerName += "{";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("}", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("}", SquareButton))
 					{
 						Aventura.PlayerName += "}";
 					}	
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("#", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("#", SquareButton))
 					{
 						Aventura.PlayerName += "#";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("%", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("%", SquareButton))
 					{
 						Aventura.PlayerName += "%";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("^", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("^", SquareButton))
 					{
 						Aventura.PlayerName += "^";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("*", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("*", SquareButton))
 					{
 						Aventura.PlayerName += "*";
 					}
 
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("+", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("+", SquareButton))
 					{
 						Aventura.PlayerName += "+";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("=", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("=", SquareButton))
 					{
 						Aventura.PlayerName += "=";
 					}
 					
 				GUILayout.EndHorizontal();
 						
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("_", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("_", SquareButton))
 					{
 						Aventura.PlayerName += "_";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("\\", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("\\", SquareButton))
 					{
 						Aventura.PlayerName += "\\";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("|", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("|", SquareButton))
 					{
 						Aventura.PlayerName += "|";
 					}
 
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("~", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("~", SquareButton))
 					{
 						Aventura.PlayerName += "~";
 					}	
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("<", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("<", SquareButton))
 					{
 						Aventura.PlayerName += "<";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(">", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(">", SquareButton))
 					{
 						Aventura.PlayerName += ">";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("€", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("€", SquareButton))
 					{
 						Aventura.PlayerName += "€";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("£", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("£", SquareButton))
 					{
 						Aventura.PlayerName += "£";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("¥", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("¥", SquareButton))
 					{
 						Aventura.PlayerName += "¥";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("¤", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("¤", SquareButton))
 					{
 						Aventura.PlayerName += "¤";
 					}
 					
 				GUILayout.EndHorizontal();
 				
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("123", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("123", SquareButton))
 					{
 						VirtualKeyboardPage = 1;
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(".", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(".", SquareButton))
 					{
 						Aventura.PlayerName += ".";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(",", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(",", SquareButton))
 					{
 						Aventura.PlayerName += ",";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("?", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("?", SquareButton))
 					{
 						Aventura.PlayerName += "?";
 					}	
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("!", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("!", SquareButton))
 					{
 						Aventura.PlayerName += "!";
 					}
 
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("'", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("'", SquareButton))
 					{
 						Aventura.PlayerName += "'";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("<=", SquareButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("<=", SquareButton))
 					{
 						Aventura.PlayerName = Aventura.PlayerName.Length > 0 ? Aventura.PlayerName.Remove(Aventura.PlayerName.Length - 1) : string.Empty;
 					}
 					
 				GUILayout.EndHorizontal();
 				
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("ABC", RectButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("ABC", RectButton))
 					{
 						VirtualKeyboardPage = 0;
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button("space", RectButton, new GUILayoutOption[0]))
+					if (GUILayout.Button("space", RectButton))
 					{
 						Aventura.PlayerName += " ";
 					}
 					
 					AddControl(ref intTabIndex, kbPrefix);
 					
-					if (GUILayout.Button(Aventura.TEXT_SAVE_SCORE, RectButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(Aventura.TEXT_SAVE_SCORE, RectButton))
 					{
 						GuardarPuntaje();
 					}
