@@ -32,12 +32,12 @@ public class BulletCollisionMonitorCS : MonoBehaviour {
 		}
 		
 		// Tags act as teams, so a shot never harms anything carrying its shooter's tag.
-		if( ((UnityEngine.Component)(other)).tag==(shooter).tag){
+		if( other.tag==shooter.tag){
 			//proyectil y objetivo ser치n del mismo equipo
 			return;
 		}
         // Objects on the Ignore Raycast layer neither stop the shot nor spawn an impact effect.
-        if (((UnityEngine.Component)other).gameObject.layer == UnityEngine.LayerMask.NameToLayer("Ignore Raycast"))
+        if (other.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast"))
         {
             return;
         }

@@ -35,7 +35,7 @@ public class BulletWaveCollisionMonitorCS : MonoBehaviour {
   {
      Aventura = (CAventura)FindObjectOfType(typeof(CAventura));
 	 GizmoColor = new Color( Random.value, Random.value, Random.value);
-	  MeshFilter Filter  = (MeshFilter)WaveMesh.GetComponent(typeof(MeshFilter)) as MeshFilter;
+	  MeshFilter Filter  = WaveMesh.GetComponent(typeof(MeshFilter)) as MeshFilter;
 	  Mesh mesh = Filter.sharedMesh;
       meshSize = mesh.bounds.size/2;
   }
@@ -103,11 +103,11 @@ public class BulletWaveCollisionMonitorCS : MonoBehaviour {
 			return;
 		}
 		
-		if( ((UnityEngine.Component)(other)).tag==(shooter).tag){
+		if( other.tag==shooter.tag){
 			//proyectil y objetivo serán del mismo equipo
 			return;
 		}
-        if (((UnityEngine.Component)other).gameObject.layer == UnityEngine.LayerMask.NameToLayer("Ignore Raycast"))
+        if (other.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast"))
         {
             return;
         }

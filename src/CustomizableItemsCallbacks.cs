@@ -21,7 +21,7 @@ public class CustomizableItemsCallbacks : MonoBehaviour {
         if( Shield.collider != null) 
             Destroy( Shield.collider );
 
-        Object[] Colliders = Shield.gameObject.GetComponentsInChildren(typeof(Collider),true);
+        Object[] Colliders = Shield.GetComponentsInChildren(typeof(Collider),true);
         if (Colliders != null)
         {
             for( int i=0; i< Colliders.Length ; i++ ) 

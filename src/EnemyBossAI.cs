@@ -251,7 +251,7 @@ public class EnemyBossAI : MonoBehaviour {
 				}
 				if (pathFinderDistance > Vector3.Distance(transform.position, Target.transform.position)) {
 					Vector3 centerVector;
-					if ((bool) rigidbody) {
+					if (rigidbody) {
 						centerVector = rigidbody.centerOfMass;
 					} else {
 						CharacterController mycontroller = GetComponent(typeof(CharacterController)) as CharacterController;

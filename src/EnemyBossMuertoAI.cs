@@ -16,7 +16,7 @@ public class EnemyBossMuertoAI : MonoBehaviour {
 			AudioSource.PlayClipAtPoint(HuesosQuebrados.clip, transform.position, 0.4f);
 		}
 		// Instantiate a fireline ending
-		CAventura Aventura = (CAventura) FindObjectOfType(typeof(CAventura)) as CAventura;
+		CAventura Aventura = FindObjectOfType(typeof(CAventura)) as CAventura;
 		BulletEnding = Instantiate(Aventura.FireLineEndingTemplate) as GameObject;
 		if (BulletEnding != null) {
 			// Places the ending effect at the point of the touched collider nearest the body.

@@ -7,7 +7,7 @@ public class EnergyTriggerCS : MonoBehaviour {
 	public float Charge = 10;
 
 	void OnTriggerEnter(Collider other) {
-		CAventura Aventura = (CAventura) FindObjectOfType(typeof(CAventura)) as CAventura;
+		CAventura Aventura = FindObjectOfType(typeof(CAventura)) as CAventura;
 		string AccionFallida = string.Empty;
 		bool AccionCorrecta = false;
 		int acto = Aventura.NumeroActo;
