@@ -36,7 +36,6 @@ public class CDijkstra
 		// UsedCycles is never reset between them.
 		int MaxCycles = 200;
 		int UsedCycles=0;
-		int nPathListResult;
 		ArrayList PathListResult;
 		
 		if (traceActive) { Debug.Log("enter AsyncDijkstraPathFinding(NodeSrc:=" + NodeSrc + ", NodeDest:=" + NodeDest + ");" ); };
@@ -46,8 +45,7 @@ public class CDijkstra
 		// When source and destination are the same, the result is a two-entry path [src, src], so
 		// callers always see at least two nodes.
 		if (NodeSrc==NodeDest) 
-		{	nPathListResult = 2;
-			PathListResult = new ArrayList();
+		{	PathListResult = new ArrayList();
 			PathListResult.Add(NodeSrc);
 			PathListResult.Add(NodeDest);
 			Solution = PathListResult;
@@ -74,8 +72,7 @@ public class CDijkstra
 		while(!bDone) 
 		{	UsedCycles++;
 			if (UsedCycles>MaxCycles)
-			{	nPathListResult = 2;
-				PathListResult = new ArrayList();
+			{	PathListResult = new ArrayList();
 				PathListResult.Add(NodeSrc);
 				PathListResult.Add(NodeDest);
 				Solution = PathListResult;
@@ -134,7 +131,6 @@ public class CDijkstra
 		// Distance is exactly one edge shorter, which gives a shortest route in reverse.
 		bDone = false;
 		CurrNode = NodeDest;
-		nPathListResult = 1;
 		PathListResult = new ArrayList();
 		PathListResult.Add(CurrNode);
 		if (traceActive) { Debug.Log("AsyncDijkstraPathFinding will enter second while loop with CurrNode = "+ CurrNode + "..."); };
@@ -142,8 +138,7 @@ public class CDijkstra
 		while(!bDone) 
 		{	UsedCycles++;
 			if (UsedCycles>MaxCycles)
-			{	nPathListResult = 2;
-				PathListResult = new ArrayList();
+			{	PathListResult = new ArrayList();
 				PathListResult.Add(NodeSrc);
 				PathListResult.Add(NodeDest);
 				Solution = PathListResult;
@@ -176,8 +171,7 @@ public class CDijkstra
 			{ 	if ( Network.TreeNodeList[nextNode0].VisitNumber >= 0 ) 
 				{ 	distResult = Mathf.RoundToInt( (Network.TreeNodeList[CurrNode].Distance -  Network.TreeNodeList[nextNode0].Distance)*100);
 					if ( distResult == Mathf.RoundToInt(Network.TreeNodeList[CurrNode].Dist[0]*100) ) 
-					{	nPathListResult++;
-						PathListResult.Add( nextNode0 );
+					{	PathListResult.Add( nextNode0 );
 						CurrNode = nextNode0;
 						if (traceActive) { Debug.Log( other.name + ".AsyncDijkstraPathFinding.scanned nextNode0...node "+ CurrNode+" added!"); };
 						yield return 0;
@@ -198,8 +192,7 @@ public class CDijkstra
 				{ 	if (traceActive) { Debug.Log( other.name + ".AsyncDijkstraPathFinding.scanning nextNode1...");};
 					distResult = Mathf.RoundToInt( (Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode1].Distance)*100);
 					if ( distResult == Mathf.RoundToInt(Network.TreeNodeList[CurrNode].Dist[1]*100) ) 
-					{	nPathListResult++;
-						PathListResult.Add( nextNode1 );
+					{	PathListResult.Add( nextNode1 );
 						CurrNode = nextNode1;
 						if (traceActive) { Debug.Log( other.name + ".AsyncDijkstraPathFinding.scanned nextNode1...node "+ CurrNode+" added!"); };
 						yield return 0;
@@ -214,8 +207,7 @@ public class CDijkstra
 			if (nextNode2 >= 0 && Network.TreeNodeList[nextNode2].VisitNumber >= 0 ) 
 			{ 	distResult = Mathf.RoundToInt( (Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode2].Distance)*100);
 				if ( distResult == Mathf.RoundToInt(Network.TreeNodeList[CurrNode].Dist[2]*100) ) 
-				{	nPathListResult++;
-					PathListResult.Add( nextNode2 );
+				{	PathListResult.Add( nextNode2 );
 					CurrNode = nextNode2;
 					if (traceActive) { Debug.Log( other.name + ".AsyncDijkstraPathFinding.scanned nextNode2...node "+ CurrNode+" added!"); };
 					yield return 0;
@@ -226,8 +218,7 @@ public class CDijkstra
 			if (nextNode3 >= 0 && Network.TreeNodeList[nextNode3].VisitNumber >= 0 ) 
 			{ 	distResult = Mathf.RoundToInt( (Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode3].Distance)*100);
 				if ( distResult == Mathf.RoundToInt(Network.TreeNodeList[CurrNode].Dist[3]*100) ) 
-				{	nPathListResult++;
-					PathListResult.Add( nextNode3 );
+				{	PathListResult.Add( nextNode3 );
 					CurrNode = nextNode3;
 					if (traceActive) { Debug.Log( other.name + ".AsyncDijkstraPathFinding.scanned nextNode3...node "+ CurrNode+" added!"); };
 					yield return 0;
@@ -238,8 +229,7 @@ public class CDijkstra
 			if (nextNode4 >= 0 && Network.TreeNodeList[nextNode4].VisitNumber >= 0 ) 
 			{ 	distResult = Mathf.RoundToInt( (Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode4].Distance)*100);
 				if ( distResult == Mathf.RoundToInt(Network.TreeNodeList[CurrNode].Dist[4]*100) ) 
-				{	nPathListResult++;
-					PathListResult.Add( nextNode4 );
+				{	PathListResult.Add( nextNode4 );
 					CurrNode = nextNode4;
 					if (traceActive) { Debug.Log( other.name + ".AsyncDijkstraPathFinding.scanned nextNode4...node "+ CurrNode+" added!"); };
 					yield return 0;
@@ -265,15 +255,13 @@ public class CDijkstra
 	bool DijkstraPathFinding(int NodeSrc, int NodeDest)
 	{	var bDone = false;
 		int CurrNode = 0;
-		int nPathListResult;
 		ArrayList PathListResult;
 	
 		From = Network.NodeList[NodeSrc];
 		To = Network.NodeList[NodeDest];
 	
 		if (NodeSrc==NodeDest) 
-		{	nPathListResult = 2;
-			PathListResult = new ArrayList();
+		{	PathListResult = new ArrayList();
 			PathListResult.Add(NodeSrc);
 			PathListResult.Add(NodeDest);
 			return true;
@@ -328,7 +316,6 @@ public class CDijkstra
 		
 		bDone = false;
 		CurrNode = NodeDest;
-		nPathListResult = 1;
 		PathListResult = new ArrayList();
 		PathListResult.Add(NodeDest);
 		var lastNode = -1;
@@ -349,8 +336,7 @@ public class CDijkstra
 			int nextNode0 = Network.TreeNodeList[CurrNode].NextNode[0];
 			if (nextNode0 >= 0) 
 			{ 	if ( Network.TreeNodeList[nextNode0].VisitNumber >= 0 && Mathf.Abs( Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode0].Distance - Network.TreeNodeList[CurrNode].Dist[0]) < 0.01f )
-				{  	nPathListResult++;
-					PathListResult.Add( nextNode0 );
+				{	PathListResult.Add( nextNode0 );
 					CurrNode = nextNode0;
 					continue;
 				}
@@ -359,8 +345,7 @@ public class CDijkstra
 			int nextNode1 = Network.TreeNodeList[CurrNode].NextNode[1];
 			if (nextNode1 >= 0 ) 
 			{ 	if ( Network.TreeNodeList[nextNode1].VisitNumber >= 0 && Mathf.Abs ( Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode1].Distance - Network.TreeNodeList[CurrNode].Dist[1]) < 0.01f )
-				{	nPathListResult++;
-					PathListResult.Add( nextNode1 );
+				{	PathListResult.Add( nextNode1 );
 					CurrNode = nextNode1;
 					continue;
 				}
@@ -368,24 +353,21 @@ public class CDijkstra
 			
 			int nextNode2 = Network.TreeNodeList[CurrNode].NextNode[2];
 			if (nextNode2 >= 0 && Network.TreeNodeList[nextNode2].VisitNumber >= 0 && Mathf.Abs(Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode2].Distance - Network.TreeNodeList[CurrNode].Dist[2]) < 0.01f )
-			{ 	nPathListResult++;
-				PathListResult.Add( nextNode2 );
+			{	PathListResult.Add( nextNode2 );
 				CurrNode = nextNode2;
 				continue;
 			}
 
 			int nextNode3 = Network.TreeNodeList[CurrNode].NextNode[3];	
 			if (nextNode3 >= 0 && Network.TreeNodeList[nextNode3].VisitNumber >= 0 && Mathf.Abs(Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode3].Distance - Network.TreeNodeList[CurrNode].Dist[3]) < 0.01f)
-			{ 	nPathListResult++;
-				PathListResult.Add( nextNode3 );
+			{	PathListResult.Add( nextNode3 );
 				CurrNode = nextNode3;
 				continue;
 			}
 
 			int nextNode4 = Network.TreeNodeList[CurrNode].NextNode[4];
 			if (nextNode4 >= 0 && Network.TreeNodeList[nextNode4].VisitNumber >= 0 && Mathf.Abs(Network.TreeNodeList[CurrNode].Distance - Network.TreeNodeList[nextNode4].Distance - Network.TreeNodeList[CurrNode].Dist[4]) < 0.01f )
-			{ 	nPathListResult++;
-				PathListResult.Add( nextNode4 );
+			{	PathListResult.Add( nextNode4 );
 				CurrNode = nextNode4;
 				continue;
 			}

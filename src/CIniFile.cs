@@ -36,7 +36,6 @@ public class CIniFile
 	public CIniFile( TextAsset txtFile ) 
 	{ 	var data=txtFile.text.Split("\n"[0]);
 		var sectionCount=0;
-		var keyValueCount=0;
 		
 		TextsIni.Sections = new ArrayList();
 		sectionCount = -1;
@@ -46,7 +45,6 @@ public class CIniFile
 			{	trimmedLine=trimmedLine.Replace("[",string.Empty).Replace("]",string.Empty);
 				TextsIni.Sections.Add( new IniSection_t( trimmedLine ) );
 				++sectionCount;
-				keyValueCount=0;
 			}
 			// The split uses the untrimmed line and keeps only the first two parts, so any text
 			// after a second '=' is dropped. Values are not trimmed. Pairs before the first section
@@ -54,7 +52,6 @@ public class CIniFile
 			var keyValue=line.Split("="[0]);
 			if(keyValue.Length>=2 && sectionCount>=0)
 			{	(TextsIni.Sections[sectionCount] as IniSection_t).KeyValuePairs.Add(new IniKeyValue_t(keyValue[0].Trim(),keyValue[1]));
-				++keyValueCount;
 			}
 		}
 	}

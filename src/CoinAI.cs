@@ -193,8 +193,7 @@ public class CoinAI : MonoBehaviour {
         lineOfSight = Vector3.Lerp(transform.forward, lineOfSight, Time.deltaTime * turnSpeed);
         turnSpeedFactor = (transform.forward - lineOfSight).magnitude * turnEffect;
 
-        Vector3 Other = transform.position + lineOfSight;
-        transform.LookAt(Other);
+        transform.LookAt(transform.position + lineOfSight);
     }
 
 
@@ -222,8 +221,7 @@ public class CoinAI : MonoBehaviour {
         lineOfSight = Vector3.Lerp(transform.forward, lineOfSight, Time.deltaTime * turnSpeed);
         turnSpeedFactor = (transform.forward - lineOfSight).magnitude * turnEffect;
 
-        Vector3 Other = transform.position + lineOfSight;
-        transform.LookAt(Other);
+        transform.LookAt(transform.position + lineOfSight);
 
         bool val = false;
 

@@ -174,7 +174,6 @@ public class EnemyAI : MonoBehaviour
 		// so the enemy only falls under gravity.
 		ObjetivoVehiculo obj = (ObjetivoVehiculo)Objetivos.Peek();
 
-		bool Done = false;
 		if (obj == ObjetivoVehiculo.ObjPerseguir ||
 		    obj == ObjetivoVehiculo.ObjPerseguirConPath ||
 		    obj == ObjetivoVehiculo.ObjEscapar ||
@@ -196,8 +195,7 @@ public class EnemyAI : MonoBehaviour
 				{
 				case ObjetivoVehiculo.ObjPerseguir:
 				case ObjetivoVehiculo.ObjPerseguirConPath:
-					Done = PerseguirConPath ();
-					if (Done)
+					if (PerseguirConPath ())
 					{
 						Objetivos.Pop ();
 						haveTargetVehicle = false;
@@ -211,8 +209,7 @@ public class EnemyAI : MonoBehaviour
 					break;
 				case ObjetivoVehiculo.ObjEscapar:
 				case ObjetivoVehiculo.ObjEscaparConPath:
-					Done = EvadirConPath ();
-					if (Done)
+					if (EvadirConPath ())
 					{
 						Objetivos.Pop ();
 						haveTargetVehicle = false;
@@ -225,8 +222,7 @@ public class EnemyAI : MonoBehaviour
 					}
 					break;
 				case ObjetivoVehiculo.ObjAtacar:
-					Done = Atacar ();
-					if (Done)
+					if (Atacar ())
 					{
 						Objetivos.Pop ();
 						haveTargetVehicle = false;
@@ -239,8 +235,7 @@ public class EnemyAI : MonoBehaviour
 					}
 					break;
 				case ObjetivoVehiculo.ObjMonitorearZona:
-					Done = MonitorearZona ();
-					if (Done)
+					if (MonitorearZona ())
 					{
 						Objetivos.Pop ();
 					}

@@ -24,8 +24,7 @@ public class FadeoutLineOfSightCS : MonoBehaviour
     {
 		if(target==null)
         {
-			GameObject g=GameObject.FindGameObjectWithTag("OcclusionAttach");
-	        target = g.transform;
+	        target = GameObject.FindGameObjectWithTag("OcclusionAttach").transform;
        	}
         
     }

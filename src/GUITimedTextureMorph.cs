@@ -48,8 +48,7 @@ public class GUITimedTextureMorphKeyFrame
 			break;
 			case 1:
 
-				Vector2 vStart2 = EndValue;
-				CurrentValue =vStart2;
+				CurrentValue =EndValue;
 
 				if (Timer>StandDuration)
 				{

@@ -12,8 +12,7 @@ public class MinSpaceForCamera : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter (Collider other) 
     {
-        string OtherTag = other.tag;
-        if (OtherTag == "WorldSpawn")
+        if (other.tag == "WorldSpawn")
         {
             Rigidbody rb = rigidbody;
             if (rb == null || rb.isKinematic) return;

@@ -11,8 +11,7 @@ public class PlayerLocator : MonoBehaviour {
 		GameObject oSpawner=GameObject.FindGameObjectWithTag("PlayerSpawn");
 		GameObject oPlayer=Utilidades.GetPlayer();	
 		TPSPlayerCharacterCS playerCS=oPlayer.GetComponent(typeof(TPSPlayerCharacterCS)) as TPSPlayerCharacterCS;
-		Vector3 position=oSpawner.transform.position;
-		oPlayer.transform.position = position;
+		oPlayer.transform.position = oSpawner.transform.position;
 		oPlayer.transform.rotation=oSpawner.transform.rotation;
 		// Movement direction is reset so motion starts along the spawn's facing.
 		playerCS.JakAndDexterData.moveDirection = oPlayer.transform.forward;

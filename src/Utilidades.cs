@@ -520,25 +520,24 @@ public struct Utilidades {
 				RaycastHit tempRayCast = new RaycastHit();
 				if (Physics.Raycast(FireRay, out tempRayCast, 1000))
 				{
-					GameObject objEnding = null;
 					switch((WeaponEnum)shooterInfo.CurrentWeapon){
 					case WeaponEnum.Viento: // Viento
-						objEnding = Object.Instantiate(adv.VientoEndingTemplate, tempRayCast.point, new Quaternion() ) as GameObject;
+						Object.Instantiate(adv.VientoEndingTemplate, tempRayCast.point, new Quaternion() );
 						break;
 					case WeaponEnum.Fuego: // Fuego
-						objEnding = Object.Instantiate(adv.FuegoEndingTemplate, tempRayCast.point, new Quaternion() ) as GameObject;
+						Object.Instantiate(adv.FuegoEndingTemplate, tempRayCast.point, new Quaternion() );
 						break;
 					case WeaponEnum.Trueno: // Trueno
-						objEnding = Object.Instantiate(adv.TruenoEndingTemplate, tempRayCast.point, new Quaternion() ) as GameObject;
+						Object.Instantiate(adv.TruenoEndingTemplate, tempRayCast.point, new Quaternion() );
 						break;
 					case WeaponEnum.Boss1Wave: // Boss Wave
-						objEnding = Object.Instantiate(adv.WaveEndingTemplate, tempRayCast.point, new Quaternion() ) as GameObject;
+						Object.Instantiate(adv.WaveEndingTemplate, tempRayCast.point, new Quaternion() );
 						break;
 					case WeaponEnum.Boss1AirBomb: // Boss Air Bomb
-						objEnding = Object.Instantiate(adv.AirBombEndingTemplate, tempRayCast.point, new Quaternion() ) as GameObject;
+						Object.Instantiate(adv.AirBombEndingTemplate, tempRayCast.point, new Quaternion() );
 						break;
 					case WeaponEnum.Boss1FireLine: // Boss FireLine
-						objEnding = Object.Instantiate(adv.FireLineEndingTemplate, tempRayCast.point, new Quaternion() ) as GameObject;
+						Object.Instantiate(adv.FireLineEndingTemplate, tempRayCast.point, new Quaternion() );
 						break;
 					}
 					
