@@ -995,13 +995,13 @@ public class CAventura: MonoBehaviour
 			
 			// The fade texture is reset to opaque black over the whole screen before "FadeinTrick"
 			// plays, so play resumes from black.
-			GameObject fadeoutInSound=GameObject.Find("FadeoutContainer");
-			if (fadeoutInSound!=null)
+			GameObject fadeoutContainer=GameObject.Find("FadeoutContainer");
+			if (fadeoutContainer!=null)
 			{
-				GUITexture texFadeout = (GUITexture)fadeoutInSound.GetComponent(typeof(GUITexture));
+				GUITexture texFadeout = (GUITexture)fadeoutContainer.GetComponent(typeof(GUITexture));
 				texFadeout.color=new Color(0,0,0,1);
 				texFadeout.pixelInset=new Rect(0,0,Screen.width, Screen.height);
-		    	fadeoutInSound.animation.Play("FadeinTrick");				
+		    	fadeoutContainer.animation.Play("FadeinTrick");				
 			}
         }
         UpdateInGameActive();

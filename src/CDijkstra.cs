@@ -60,14 +60,14 @@ public class CDijkstra
 			// 99999 stands for an unreached node. It stays below the 100999 start of the minimum
 			// scan, so an unreached, unvisited node can still be picked when nothing better
 			// remains.
-			Network.TreeNodeList[i].TmpVar = 99999;
+			Network.TreeNodeList[i].TentativeDistance = 99999;
 		} 
 		
 		Network.TreeNodeList[NodeSrc].VisitNumber = 1;
 		var CurrentVisitNumber=1;
 		CurrNode = NodeSrc;
 		Network.TreeNodeList[NodeSrc].Distance = 0;
-		Network.TreeNodeList[NodeSrc].TmpVar = 0;
+		Network.TreeNodeList[NodeSrc].TentativeDistance = 0;
 		if (traceActive) { Debug.Log("AsyncDijkstraPathFinding will enter while loop..."); };
 		while(!bDone) 
 		{	UsedCycles++;
@@ -85,19 +85,19 @@ public class CDijkstra
 			// cost and the cost through CurrNode. Visited neighbours are also updated here, but
 			// they are never chosen again.
 			if (Network.TreeNodeList[CurrNode].NextNode[0] != -1)
-    	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[0]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[0] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[0]].TmpVar );
+    	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[0]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[0] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[0]].TentativeDistance );
 			} 
 			if (Network.TreeNodeList[CurrNode].NextNode[1] != -1)
-   	    	{   Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[1]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[1] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[1]].TmpVar );
+   	    	{   Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[1]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[1] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[1]].TentativeDistance );
 			} 
 			if (Network.TreeNodeList[CurrNode].NextNode[2] != -1)
-    	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[2]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[2] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[2]].TmpVar );
+    	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[2]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[2] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[2]].TentativeDistance );
 			} 
 			if (Network.TreeNodeList[CurrNode].NextNode[3] != -1)
-      	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[3]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[3] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[3]].TmpVar );
+      	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[3]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[3] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[3]].TentativeDistance );
 			} 
 			if (Network.TreeNodeList[CurrNode].NextNode[4] != -1)
-      	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[4]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[4] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[4]].TmpVar );
+      	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[4]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[4] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[4]].TentativeDistance );
 			} 
 			
 			var LowestValFound = 100999.0f;
@@ -105,14 +105,14 @@ public class CDijkstra
 			// Picks the unvisited node with the lowest tentative cost. Because of <=, a tie goes
 			// to the highest index. If every node is visited, index 0 is chosen.
 			for (i=0; i<Network.nNodes; i++) 
-      	    {  	if ( Network.TreeNodeList[i].TmpVar <= LowestValFound && Network.TreeNodeList[i].TmpVar >= 0 && Network.TreeNodeList[i].VisitNumber < 0 ) 
-				{ 	LowestValFound = Network.TreeNodeList[i].TmpVar;
+      	    {  	if ( Network.TreeNodeList[i].TentativeDistance <= LowestValFound && Network.TreeNodeList[i].TentativeDistance >= 0 && Network.TreeNodeList[i].VisitNumber < 0 ) 
+				{ 	LowestValFound = Network.TreeNodeList[i].TentativeDistance;
 					LowestNodeFound = i; 
 				}
 			}
 			CurrentVisitNumber++;
 			Network.TreeNodeList[LowestNodeFound].VisitNumber = CurrentVisitNumber;
-			Network.TreeNodeList[LowestNodeFound].Distance = Network.TreeNodeList[LowestNodeFound].TmpVar;
+			Network.TreeNodeList[LowestNodeFound].Distance = Network.TreeNodeList[LowestNodeFound].TentativeDistance;
 			CurrNode = LowestNodeFound;
 			// The search stops as soon as the destination is settled, so its Distance is final.
 			// Other nodes may still hold partial values.
@@ -269,42 +269,42 @@ public class CDijkstra
 		for (var i=0; i<Network.nNodes; i++) 
 		{	Network.TreeNodeList[i].VisitNumber=-1;
 			Network.TreeNodeList[i].Distance=-1;
-			Network.TreeNodeList[i].TmpVar = 99999;
+			Network.TreeNodeList[i].TentativeDistance = 99999;
 		} 
 
 		Network.TreeNodeList[NodeSrc].VisitNumber = 1;
 		var CurrentVisitNumber=1;
 		CurrNode = NodeSrc;
 		Network.TreeNodeList[NodeSrc].Distance = 0;
-		Network.TreeNodeList[NodeSrc].TmpVar = 0;
+		Network.TreeNodeList[NodeSrc].TentativeDistance = 0;
 		while(!bDone) 
 		{	if (Network.TreeNodeList[CurrNode].NextNode[0] != -1)
-    	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[0]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[0] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[0]].TmpVar );
+    	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[0]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[0] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[0]].TentativeDistance );
 			} 
 			if (Network.TreeNodeList[CurrNode].NextNode[1] != -1)
-   	    	{   Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[1]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[1] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[1]].TmpVar );
+   	    	{   Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[1]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[1] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[1]].TentativeDistance );
 			} 
 			if (Network.TreeNodeList[CurrNode].NextNode[2] != -1)
-    	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[2]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[2] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[2]].TmpVar );
+    	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[2]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[2] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[2]].TentativeDistance );
 			} 
 			if (Network.TreeNodeList[CurrNode].NextNode[3] != -1)
-      	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[3]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[3] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[3]].TmpVar );
+      	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[3]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[3] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[3]].TentativeDistance );
 			} 
 			if (Network.TreeNodeList[CurrNode].NextNode[4] != -1)
-      	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[4]].TmpVar = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[4] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[4]].TmpVar );
+      	    {  	Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[4]].TentativeDistance = Mathf.Min( Network.TreeNodeList[CurrNode].Dist[4] + Network.TreeNodeList[CurrNode].Distance, Network.TreeNodeList[Network.TreeNodeList[CurrNode].NextNode[4]].TentativeDistance );
 			} 
 			
 			var LowestValFound = 100999.0f;
 			var LowestNodeFound =0;
 			for (var i=0; i<Network.nNodes; i++) 
-      	    {  	if ( Network.TreeNodeList[i].TmpVar <= LowestValFound && Network.TreeNodeList[i].TmpVar >= 0 && Network.TreeNodeList[i].VisitNumber < 0 ) 
-				{ 	LowestValFound = Network.TreeNodeList[i].TmpVar;
+      	    {  	if ( Network.TreeNodeList[i].TentativeDistance <= LowestValFound && Network.TreeNodeList[i].TentativeDistance >= 0 && Network.TreeNodeList[i].VisitNumber < 0 ) 
+				{ 	LowestValFound = Network.TreeNodeList[i].TentativeDistance;
 					LowestNodeFound = i; 
 				}
 			}
 			CurrentVisitNumber++;
 			Network.TreeNodeList[LowestNodeFound].VisitNumber = CurrentVisitNumber;
-			Network.TreeNodeList[LowestNodeFound].Distance = Network.TreeNodeList[LowestNodeFound].TmpVar;
+			Network.TreeNodeList[LowestNodeFound].Distance = Network.TreeNodeList[LowestNodeFound].TentativeDistance;
 			CurrNode = LowestNodeFound;
 			if (CurrNode == NodeDest) 
 			{ 	bDone = true;
@@ -443,13 +443,13 @@ public class CDijkstra
 	/// </summary>
 	public int ScanForMostDistantNode( Vector3 v)
 	{	var nodeResult =0;
-		var minDist=0.0f;
+		var maxDist=0.0f;
 		var temp=0.0f;
-		minDist = -1.0f;
+		maxDist = -1.0f;
 		for (var i=0; i<Network.nNodes; i++) 
 		{ 	temp = Vector3.Distance(Network.NodeList[i],v);
-			if (temp > minDist) 
-			{ 	minDist = temp;
+			if (temp > maxDist) 
+			{ 	maxDist = temp;
 				nodeResult = i; 
 			}
 		}

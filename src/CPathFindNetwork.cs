@@ -21,13 +21,13 @@ public class CPathFindNetwork : MonoBehaviour {
 		}
 	}
 	
-	private void InitTree( TextAsset TreeAssetName)
+	private void InitTree( TextAsset Asset)
 	{	
-		if (TreeAssetName==null)
+		if (Asset==null)
 		{	return;
 		}
 
-		var Ini = new CIniFile( TreeAssetName );
+		var Ini = new CIniFile( Asset );
 		// The asset must provide [Nodes] Count and NodeN = x,y,z, plus [Tree] LeafN with five
 		// comma-separated neighbour indices, where -1 means none. A missing entry makes Parse
 		// throw.

@@ -154,11 +154,11 @@ public class CharacterInfo : MonoBehaviour {
     {
 		if (Value == 0) {
 			if ( name == "Game") {
-				GameObject sera = Utilidades.GetPlayer();
-				if(sera != null) {
-					Component[] MonitorsFrenesi = sera.GetComponents(typeof(ParadoxMonitor));
-					if(MonitorsFrenesi != null) {
-						foreach(ParadoxMonitor monitor in MonitorsFrenesi) {
+				GameObject player = Utilidades.GetPlayer();
+				if(player != null) {
+					Component[] monitors = player.GetComponents(typeof(ParadoxMonitor));
+					if(monitors != null) {
+						foreach(ParadoxMonitor monitor in monitors) {
                         	// The match is by weapon name, so renaming a slot through
                         	// SetWeaponName changes which monitors react.
                         	if (monitor.paradoxType == ParadoxMonitor.ParadoxType.OutOfAmmo && monitor.paradoxName == Weapons[Id].Name ) {

@@ -59,11 +59,11 @@ public class DoorTriggerCS : MonoBehaviour {
 
 		CAventura Aventura = Utilidades.GetAventura();
 		string Message = string.Empty;
-		bool PlaySound = false;
+		bool ShouldBeRemoved = false;
 		
 		// The adventure decides if this contact meets the objectives and may fill in a message and
-		// a sound flag.
-		bool CanDo = Aventura.ChequearObjetivosDeContacto(other.name, name, ref Message, ref PlaySound );
+		// a removal flag.
+		bool CanDo = Aventura.ChequearObjetivosDeContacto(other.name, name, ref Message, ref ShouldBeRemoved );
 		if ( !CanDo ) 
 		{
 			

@@ -118,9 +118,9 @@ public class ElectricBarrier : MonoBehaviour  {
 			}
 			
 			// ver si el player quedo por debajo... :)
-			OBB ObstazZoneOBB = new OBB( ElectroshockZone.transform, ElectroshockZone.transform.localScale );
+			OBB ZoneOBB = new OBB( ElectroshockZone.transform, ElectroshockZone.transform.localScale );
 			OBB PlayerOBB = new OBB( Utilidades.GetPlayer().transform, Utilidades.GetPlayer().collider.bounds.extents );
-			if ( Utilidades.TestIntersection( ObstazZoneOBB, PlayerOBB ) ) {
+			if ( Utilidades.TestIntersection( ZoneOBB, PlayerOBB ) ) {
 				OnTrigger( Utilidades.GetPlayer().collider );
 			}
 			

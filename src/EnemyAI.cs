@@ -267,20 +267,20 @@ public class EnemyAI : MonoBehaviour
 			{
 				path.RemoveAt (0);
 				
-				float distancePlayerTargetPath = Vector3.Distance(transform.position, destination); 
+				float pathFinderDistance = Vector3.Distance(transform.position, destination); 
 				
 				// If the player is now farther from the destination node than when the path was
 				// planned, the path is dropped instead of being followed to a target that has
 				// moved. The distances are rounded, so small drifts do not count.
 				if (Mathf.Round (Vector3.Distance(Target.transform.position, destination)) > Mathf.Round(PlayerDistanceToPathNode))
 				{
-					distancePlayerTargetPath = 0;
+					pathFinderDistance = 0;
 				}
 				
 				// Reached only on arriving at a waypoint. If the enemy is still farther from the
 				// destination than from the player, it fires a ray, and OnHit is sent only when
 				// the first thing hit is tagged "Player".
-				if (distancePlayerTargetPath > Vector3.Distance(transform.position, Target.transform.position))
+				if (pathFinderDistance > Vector3.Distance(transform.position, Target.transform.position))
 				{
 					Vector3 CenterOfMassOverride;
 					if (rigidbody)
@@ -304,7 +304,7 @@ public class EnemyAI : MonoBehaviour
 						}
 					}
 				}
-				else if (distancePlayerTargetPath == 0)
+				else if (pathFinderDistance == 0)
 				{
 					PathFinder.Kill ();
 					path = null;
@@ -577,8 +577,8 @@ public class EnemyAI : MonoBehaviour
 			animation.CrossFade(Idle1AnimationName);
 			if (!PathFinder.Seeking) 
 			{ //Si no esta buscando en estos momentos
-				int currentnodenumber = PathFinder.ScanForMostDistantNode (Target.transform.position); //Busqueme el nodo más alejado al objetivo
-				GoTo (PathFinder.Network.NodeList[currentnodenumber]); //Vaya al nodo más alejado
+				int mostDistantNode = PathFinder.ScanForMostDistantNode (Target.transform.position); //Busqueme el nodo más alejado al objetivo
+				GoTo (PathFinder.Network.NodeList[mostDistantNode]); //Vaya al nodo más alejado
 			}
 			return false;
 		} 
@@ -616,17 +616,17 @@ public class EnemyAI : MonoBehaviour
 				animation.CrossFade(Death1AnimationName);
 				Dead = true;
 
-				string MensajeOPorcentaje = string.Empty;
-				bool AplicoPorcentaje = false;
+				string CancelCause = string.Empty;
+				bool ShouldBeRemoved = false;
 
 				int NumeroActo = Aventura.NumeroActo;
 				
 				// When ChequearObjetivosDeAccion returns false, the kill is vetoed: a message is
 				// shown and no score is added, but the death animation has already started.
-				bool Muere = !Aventura.ChequearObjetivosDeAccion (rayAndHit.shooter.name, name, ref MensajeOPorcentaje, ref AplicoPorcentaje);
-				if (Muere)
+				bool KillVetoed = !Aventura.ChequearObjetivosDeAccion (rayAndHit.shooter.name, name, ref CancelCause, ref ShouldBeRemoved);
+				if (KillVetoed)
 				{
-					Utilidades.PostFadeingText (MensajeOPorcentaje);
+					Utilidades.PostFadeingText (CancelCause);
 				}
 				else
 				{

@@ -608,16 +608,16 @@ public class EnemyBossAI : MonoBehaviour {
 				characterInfo.Energy = 0;
 				Aventura.BossEnergy.Energy = 0;
 				string AccionFallida = string.Empty;
-				bool AccionCorrecta = false;
+				bool ShouldBeRemoved = false;
 				// Dead makes the death animation and camera change happen once.
 				if (!Dead) {
 					animation.CrossFade(Death1AnimationName);
-					GameObject camera1 = GameObject.Find("DoorCamera");
-					CrossFadeCamera motionBlur2 = camera1.AddComponent(typeof(CrossFadeCamera)) as CrossFadeCamera;
-					motionBlur2.camera1 = Camera.main;
-					motionBlur2.camera2 = camera1.camera;
-					motionBlur2.fadeTime = 1;
-					camera1.animation.Play();
+					GameObject doorCamera = GameObject.Find("DoorCamera");
+					CrossFadeCamera crossFade = doorCamera.AddComponent(typeof(CrossFadeCamera)) as CrossFadeCamera;
+					crossFade.camera1 = Camera.main;
+					crossFade.camera2 = doorCamera.camera;
+					crossFade.fadeTime = 1;
+					doorCamera.animation.Play();
 					Dead = true;
 
 					if (Utilidades.GetAventura().Game.PlayerDeadActive) {
@@ -630,7 +630,7 @@ public class EnemyBossAI : MonoBehaviour {
 				
 				// The kill counts and ends the level only if the game's action objectives accept
 				// this shooter; otherwise the returned message is shown.
-				if (Aventura.ChequearObjetivosDeAccion(rayAndHit.shooter.name, name, ref AccionFallida, ref AccionCorrecta)) {
+				if (Aventura.ChequearObjetivosDeAccion(rayAndHit.shooter.name, name, ref AccionFallida, ref ShouldBeRemoved)) {
 					Aventura.GlobalScore.totalKills++;
 					Aventura.Acts[acto].PlayerScore.totalKills++;
 					Kill();

@@ -9,12 +9,12 @@ public class EnergyTriggerCS : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		CAventura Aventura = FindObjectOfType(typeof(CAventura)) as CAventura;
 		string AccionFallida = string.Empty;
-		bool AccionCorrecta = false;
+		bool ShouldBeRemoved = false;
 		int acto = Aventura.NumeroActo;
 
 		// The pickup counts only if the game's contact objectives accept this pair; otherwise the
 		// returned message is shown.
-		if (Aventura.ChequearObjetivosDeContacto(other.name, name, ref AccionFallida, ref AccionCorrecta)) {
+		if (Aventura.ChequearObjetivosDeContacto(other.name, name, ref AccionFallida, ref ShouldBeRemoved)) {
 			Aventura.GlobalScore.totalCollect++;
 			Aventura.Acts[acto].PlayerScore.totalCollect++;
 
@@ -25,7 +25,7 @@ public class EnergyTriggerCS : MonoBehaviour {
 				AudioSource.PlayClipAtPoint(TriggerSoundSP, Vector3.zero);
 			}
 
-			if (AccionCorrecta) {
+			if (ShouldBeRemoved) {
 				// Destroy takes effect at the end of the frame, so the effects below still run for
 				// this object.
 				Destroy(gameObject);
@@ -67,8 +67,8 @@ public class EnergyTriggerCS : MonoBehaviour {
 		PocionFx.transform.localPosition = new Vector3(0,0,0);
 		
 		// & add Destroyer
-		TimedObjectDestructor2 objett2 = PocionFx.AddComponent(typeof(TimedObjectDestructor2)) as TimedObjectDestructor2;
-		objett2.SetTimeout(3.5f);
-		objett2.enabled = true;
+		TimedObjectDestructor2 destructor = PocionFx.AddComponent(typeof(TimedObjectDestructor2)) as TimedObjectDestructor2;
+		destructor.SetTimeout(3.5f);
+		destructor.enabled = true;
 	}
 }

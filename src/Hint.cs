@@ -158,11 +158,11 @@ public class Hint : MonoBehaviour
 			hint.enabled=false;
 		}
 		
-		Component[] Loss = gameObject.GetComponents(typeof(AfterHitTrigger));
+		Component[] Triggers = gameObject.GetComponents(typeof(AfterHitTrigger));
 		
-		if(Loss!=null)
+		if(Triggers!=null)
 		{
-			foreach (AfterHitTrigger aht in Loss)
+			foreach (AfterHitTrigger aht in Triggers)
 			{
 				aht.Fire(gameObject);
 			}

@@ -103,7 +103,7 @@ public class InGameGUIcs : MonoBehaviour
 	private float oldBossEnergy;
 	
 	private bool ScreenResolutionChanged;
-	private Vector2 oldScreenRect = Vector2.zero;
+	private Vector2 oldScreenSize = Vector2.zero;
 
 	private const string kbPrefix = "kb";
 	private const string btnPrefix = "btn";
@@ -818,7 +818,7 @@ public class InGameGUIcs : MonoBehaviour
 			
 		// Usar cualquier otro eje para el control del focus
 
-		float fAxisY = Input.GetAxis("Horizontal");
+		float fAxisX = Input.GetAxis("Horizontal");
 
 		// Opciones:
 		
@@ -844,15 +844,15 @@ public class InGameGUIcs : MonoBehaviour
 			
 				// Si es el control con foco:
 			
-				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisY != 0.0f)
+				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisX != 0.0f)
 				{
 					// Bajar:
 					
-					if (fAxisY < 0.0f)
+					if (fAxisX < 0.0f)
 					{
 						iSelectedLanguage = 0;
 					}
-					else if (fAxisY > 0.0f)
+					else if (fAxisX > 0.0f)
 					{
 						iSelectedLanguage = 1;
 					}
@@ -882,7 +882,7 @@ public class InGameGUIcs : MonoBehaviour
 				
 				// Si es el control con foco:
 				
-				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisY != 0.0f)
+				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisX != 0.0f)
 				{
 					Input.ResetInputAxes();
 
@@ -902,7 +902,7 @@ public class InGameGUIcs : MonoBehaviour
 			
 				// Si es el control con foco:
 			
-				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisY != 0.0f)
+				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisX != 0.0f)
 				{
 					Input.ResetInputAxes();
 
@@ -922,29 +922,29 @@ public class InGameGUIcs : MonoBehaviour
 		
 				GUILayout.Label("     " + Aventura.TEXT_SENSITIVITY, GUI.skin.GetStyle(focusedName == btnPrefix + (intTabIndex + 1).ToString() ? "SelectedToolbar" : "UnselectedLabel"));
 
-				GUIStyle style1 = new GUIStyle(GUI.skin.GetStyle("horizontalslider"));
+				GUIStyle sliderStyle = new GUIStyle(GUI.skin.GetStyle("horizontalslider"));
 
-				GUIStyle style2 = new GUIStyle(GUI.skin.GetStyle("horizontalsliderthumb"));
+				GUIStyle thumbStyle = new GUIStyle(GUI.skin.GetStyle("horizontalsliderthumb"));
 
-				style2.stretchWidth = true;
+				thumbStyle.stretchWidth = true;
 
 				AddControl(ref intTabIndex, btnPrefix);
 				
-				float fSensitivity = GUILayout.HorizontalSlider(Aventura.Game.Options.PlayerRotateSpeed, Aventura.Game.Options.PlayerRotateMinSpeed, Aventura.Game.Options.PlayerRotateMaxSpeed, style1, style2);
+				float fSensitivity = GUILayout.HorizontalSlider(Aventura.Game.Options.PlayerRotateSpeed, Aventura.Game.Options.PlayerRotateMinSpeed, Aventura.Game.Options.PlayerRotateMaxSpeed, sliderStyle, thumbStyle);
 
 				// Si es el control con foco:
 			
-				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisY != 0.0f)
+				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisX != 0.0f)
 				{
 					// Bajar:
 					
-					if (fAxisY < 0.0f)
+					if (fAxisX < 0.0f)
 					{
 						// Player rotation moves in steps of 1 and camera rotation in steps of 0.1.
 						// Both are clamped to their min and max.
 						fSensitivity -= 1;
 					}
-					else if (fAxisY > 0.0f)
+					else if (fAxisX > 0.0f)
 					{
 						fSensitivity += 1;
 					}
@@ -978,47 +978,47 @@ public class InGameGUIcs : MonoBehaviour
 		
 				GUILayout.Label("     " + Aventura.TEXT_CAMERA_SENSITIVITY, GUI.skin.GetStyle(focusedName == btnPrefix + (intTabIndex + 1).ToString() ? "SelectedToolbar" : "UnselectedLabel"));
 
-				GUIStyle style3 = new GUIStyle(GUI.skin.GetStyle("horizontalslider"));
+				GUIStyle cameraSliderStyle = new GUIStyle(GUI.skin.GetStyle("horizontalslider"));
 
-				GUIStyle style4 = new GUIStyle(GUI.skin.GetStyle("horizontalsliderthumb"));
+				GUIStyle cameraThumbStyle = new GUIStyle(GUI.skin.GetStyle("horizontalsliderthumb"));
 
-				style4.stretchWidth = true;
+				cameraThumbStyle.stretchWidth = true;
 
 				AddControl(ref intTabIndex, btnPrefix);
 			
-				float fSensitivity2 = GUILayout.HorizontalSlider(Aventura.Game.Options.CameraRotateSpeed, Aventura.Game.Options.CameraRotateMinSpeed, Aventura.Game.Options.CameraRotateMaxSpeed, style3, style4);
+				float fCameraSensitivity = GUILayout.HorizontalSlider(Aventura.Game.Options.CameraRotateSpeed, Aventura.Game.Options.CameraRotateMinSpeed, Aventura.Game.Options.CameraRotateMaxSpeed, cameraSliderStyle, cameraThumbStyle);
 			
 				// Si es el control con foco:
 			
-				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisY != 0.0f)
+				if (focusedName == btnPrefix + intTabIndex.ToString() && fAxisX != 0.0f)
 				{
 					// Bajar:
 					
-					if (fAxisY < 0.0f)
+					if (fAxisX < 0.0f)
 					{
-						fSensitivity2 -= 0.1f;
+						fCameraSensitivity -= 0.1f;
 					}
-					else if (fAxisY > 0.0f)
+					else if (fAxisX > 0.0f)
 					{
-						fSensitivity2 += 0.1f;
-					}
-					
-					if (fSensitivity2 < Aventura.Game.Options.CameraRotateMinSpeed)
-					{
-						fSensitivity2 = Aventura.Game.Options.CameraRotateMinSpeed;
+						fCameraSensitivity += 0.1f;
 					}
 					
-					if (fSensitivity2 > Aventura.Game.Options.CameraRotateMaxSpeed)
+					if (fCameraSensitivity < Aventura.Game.Options.CameraRotateMinSpeed)
 					{
-						fSensitivity2 = Aventura.Game.Options.CameraRotateMaxSpeed;
+						fCameraSensitivity = Aventura.Game.Options.CameraRotateMinSpeed;
+					}
+					
+					if (fCameraSensitivity > Aventura.Game.Options.CameraRotateMaxSpeed)
+					{
+						fCameraSensitivity = Aventura.Game.Options.CameraRotateMaxSpeed;
 					}
 					
 					Input.ResetInputAxes();
 				}
 				
-				if (fSensitivity2 != Aventura.Game.Options.CameraRotateSpeed)
+				if (fCameraSensitivity != Aventura.Game.Options.CameraRotateSpeed)
 				{
-					Aventura.Game.Options.CameraRotateSpeed = fSensitivity2;
+					Aventura.Game.Options.CameraRotateSpeed = fCameraSensitivity;
 				}
 
 			GUILayout.EndHorizontal();
@@ -2929,23 +2929,23 @@ public class InGameGUIcs : MonoBehaviour
 	{
 		Utilidades.ClearGUIRects();
 
-		float x1 = 0;
+		float fAddWeapons = 0;
 		
 		
 		// Calcular un offset si tambin estamos usando las armas de un boss:
 
 		if (Aventura.BossEnergy.Energy > 0.0f && Screen.width == 600f)
 		{
-			x1 = 84;
+			fAddWeapons = 84;
 		}
 
 		// Agregar el botn de cada arma:
 		
 		float btnSize = 58;
 		
-		Utilidades.AddGuiRect(new Rect(x1 + Screen.width / 2f - btnSize / 2 - 60, 2, btnSize, btnSize));
-		Utilidades.AddGuiRect(new Rect(x1 + Screen.width / 2f - btnSize / 2, 2, btnSize, btnSize));
-		Utilidades.AddGuiRect(new Rect(x1 + Screen.width / 2f - btnSize / 2 + 60, 2, btnSize, btnSize));
+		Utilidades.AddGuiRect(new Rect(fAddWeapons + Screen.width / 2f - btnSize / 2 - 60, 2, btnSize, btnSize));
+		Utilidades.AddGuiRect(new Rect(fAddWeapons + Screen.width / 2f - btnSize / 2, 2, btnSize, btnSize));
+		Utilidades.AddGuiRect(new Rect(fAddWeapons + Screen.width / 2f - btnSize / 2 + 60, 2, btnSize, btnSize));
 		
 		Utilidades.AddGuiRect(new Rect(Screen.width - 60, 110, 58, 58));
 		
@@ -2959,11 +2959,11 @@ public class InGameGUIcs : MonoBehaviour
 	{
 		// Rebuilds the rects when the screen size changes. The first OnGUI always counts as a
 		// change, because the stored size starts at zero.
-		if (oldScreenRect.x != Screen.width || oldScreenRect.y != Screen.height)
+		if (oldScreenSize.x != Screen.width || oldScreenSize.y != Screen.height)
 		{
 			InitGuiRects();
-			oldScreenRect.x = Screen.width;
-			oldScreenRect.y = Screen.height;
+			oldScreenSize.x = Screen.width;
+			oldScreenSize.y = Screen.height;
 			ScreenResolutionChanged = true;
 		}
 	}

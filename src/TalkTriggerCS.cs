@@ -9,8 +9,8 @@ public class TalkTriggerCS : MonoBehaviour {
 	void  OnTriggerEnter ( Collider other  ){
 		CAventura Aventura = (CAventura)FindObjectOfType(typeof(CAventura));
 		string MessageOverride=string.Empty;
-		bool OverridePresent=false;		
-		if (! Aventura.ChequearObjetivosDeContacto (other.name, this.name, ref MessageOverride, ref OverridePresent) )
+		bool ShouldBeRemoved=false;		
+		if (! Aventura.ChequearObjetivosDeContacto (other.name, this.name, ref MessageOverride, ref ShouldBeRemoved) )
 		{
 			Utilidades.PostFadeingText (MessageOverride);			
 		}

@@ -711,5 +711,5 @@ public struct treeNode_t {
 	public float[] Dist;
 	public int VisitNumber;
 	public float Distance;
-	public float TmpVar;
+	public float TentativeDistance;
 }
