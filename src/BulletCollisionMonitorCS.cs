@@ -45,24 +45,24 @@ public class BulletCollisionMonitorCS : MonoBehaviour {
         if( Aventura !=null ){
             // weaponId picks the impact effect: 0 through 5 map to one template each, and any
             // other id spawns none.
-            switch (weaponId)
+            switch ((WeaponEnum)weaponId)
             {
-                case 0:
+                case WeaponEnum.Viento:
                     BulletEnding = Instantiate(Aventura.VientoEndingTemplate) as GameObject;
                     break;
-                case 1:
+                case WeaponEnum.Fuego:
                     BulletEnding = Instantiate(Aventura.FuegoEndingTemplate) as GameObject;
                     break;
-                case 2:
+                case WeaponEnum.Trueno:
                     BulletEnding = Instantiate(Aventura.TruenoEndingTemplate) as GameObject;
                     break;
-                case 3:
+                case WeaponEnum.Boss1Wave:
                     BulletEnding = Instantiate(Aventura.WaveEndingTemplate) as GameObject;
                     break;
-                case 4:
+                case WeaponEnum.Boss1AirBomb:
                     BulletEnding = Instantiate(Aventura.AirBombEndingTemplate) as GameObject;
                     break;
-                case 5:
+                case WeaponEnum.Boss1FireLine:
                     BulletEnding = Instantiate(Aventura.FireLineEndingTemplate) as GameObject;
                     break;
                 default:

@@ -558,9 +558,9 @@ public class CAventura: MonoBehaviour
 		// The player starts at half energy (50 of 100) with all three weapon charges empty.
 		PlayerCharacter.Energy=50.0f;
 		PlayerCharacter.TotalEnergy=100.0f;
-		PlayerCharacter.SetWeaponCharge(0,0.0f);
-		PlayerCharacter.SetWeaponCharge(1,0.0f);
-		PlayerCharacter.SetWeaponCharge(2,0.0f);
+		PlayerCharacter.SetWeaponCharge((int)WeaponEnum.Viento,0.0f);
+		PlayerCharacter.SetWeaponCharge((int)WeaponEnum.Fuego,0.0f);
+		PlayerCharacter.SetWeaponCharge((int)WeaponEnum.Trueno,0.0f);
 		
 		Game.Options.PlayerRotateSpeed=200;
 		Game.Options.CameraRotateSpeed=5;

@@ -167,7 +167,7 @@ public class EnemyBossAI : MonoBehaviour {
 		
 		// Only movement and attack goals are run here; ObjDescansar, ObjDie and ObjPain fall
 		// through, so the boss idles while hurt or dead.
-		if (actual == 0 || actual == ObjetivoVehiculo.ObjPerseguirConPath ||	actual == ObjetivoVehiculo.ObjEscapar || actual == ObjetivoVehiculo.ObjAtacar || actual == ObjetivoVehiculo.ObjAtacarConOndaExpansiva || actual == ObjetivoVehiculo.ObjAtacarConBombasAereas || actual == ObjetivoVehiculo.ObjAtacarConLineaDeFuego || actual == ObjetivoVehiculo.ObjEscaparConPath || actual == ObjetivoVehiculo.ObjMonitorearZona) {
+		if (actual == ObjetivoVehiculo.ObjPerseguir || actual == ObjetivoVehiculo.ObjPerseguirConPath ||	actual == ObjetivoVehiculo.ObjEscapar || actual == ObjetivoVehiculo.ObjAtacar || actual == ObjetivoVehiculo.ObjAtacarConOndaExpansiva || actual == ObjetivoVehiculo.ObjAtacarConBombasAereas || actual == ObjetivoVehiculo.ObjAtacarConLineaDeFuego || actual == ObjetivoVehiculo.ObjEscaparConPath || actual == ObjetivoVehiculo.ObjMonitorearZona) {
 			if (!haveTargetVehicle) {
 				Target = (TPSPlayerCharacterCS) FindObjectOfType(typeof(TPSPlayerCharacterCS));
 				haveTargetVehicle = true;
@@ -424,7 +424,7 @@ public class EnemyBossAI : MonoBehaviour {
 	}
 
 	public bool AtacarConOndaExpansiva() {
-		characterInfo.CurrentWeapon = 3;
+		characterInfo.CurrentWeapon = (int)WeaponEnum.Boss1Wave;
 		
 		faceTarget();
 		
@@ -464,7 +464,7 @@ public class EnemyBossAI : MonoBehaviour {
 	}
 
 	public bool AtacarConBombasAereas() {
-		characterInfo.CurrentWeapon = 4;
+		characterInfo.CurrentWeapon = (int)WeaponEnum.Boss1AirBomb;
 
 		faceTarget();
 		
@@ -508,7 +508,7 @@ public class EnemyBossAI : MonoBehaviour {
 	}
 
 	public bool AtacarConLineaDeFuego() {
-		characterInfo.CurrentWeapon = 5;
+		characterInfo.CurrentWeapon = (int)WeaponEnum.Boss1FireLine;
 		
 		faceTarget();
 		

@@ -39,14 +39,14 @@ public class EnergyTriggerCS : MonoBehaviour {
 					}
 				} else if (name.Contains("Viento")) {
 					// Weapon charge has no cap here, and the matching weapon is selected.
-					Aventura.PlayerCharacter.SetWeaponCharge(0, Aventura.PlayerCharacter.GetWeaponCharge(0) + Charge);
-					Aventura.PlayerCharacter.CurrentWeapon = 0;
+					Aventura.PlayerCharacter.SetWeaponCharge((int)WeaponEnum.Viento, Aventura.PlayerCharacter.GetWeaponCharge((int)WeaponEnum.Viento) + Charge);
+					Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Viento;
 				} else if (name.Contains("Fuego")) {
-					Aventura.PlayerCharacter.SetWeaponCharge(1, Aventura.PlayerCharacter.GetWeaponCharge(1) + Charge);
-					Aventura.PlayerCharacter.CurrentWeapon = 1;
+					Aventura.PlayerCharacter.SetWeaponCharge((int)WeaponEnum.Fuego, Aventura.PlayerCharacter.GetWeaponCharge((int)WeaponEnum.Fuego) + Charge);
+					Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Fuego;
 				} else if (name.Contains("Trueno")) {
-					Aventura.PlayerCharacter.SetWeaponCharge(2, Aventura.PlayerCharacter.GetWeaponCharge(2) + Charge);
-					Aventura.PlayerCharacter.CurrentWeapon = 2;
+					Aventura.PlayerCharacter.SetWeaponCharge((int)WeaponEnum.Trueno, Aventura.PlayerCharacter.GetWeaponCharge((int)WeaponEnum.Trueno) + Charge);
+					Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Trueno;
 				}
 			}
 

@@ -682,17 +682,17 @@ public class InGameGUIcs : MonoBehaviour
 
 		if (GUI.Button(new Rect(middle - 60, 2, btnSize, btnSize), string.Empty, GUI.skin.GetStyle("ButtonWeapon1")))
 		{
-			Aventura.PlayerCharacter.CurrentWeapon = 0;
+			Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Viento;
 		}
 
 		if (GUI.Button(new Rect(middle, 2, btnSize, btnSize), string.Empty, GUI.skin.GetStyle("ButtonWeapon2")))
 		{
-			Aventura.PlayerCharacter.CurrentWeapon = 1;
+			Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Fuego;
 		}
 
 		if (GUI.Button(new Rect(middle + 60, 2, btnSize, btnSize), string.Empty, GUI.skin.GetStyle("ButtonWeapon3")))
 		{
-			Aventura.PlayerCharacter.CurrentWeapon = 2;
+			Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Trueno;
 		}
 		
 		// After a resolution change the icon is moved, but its animation is not restarted and the
@@ -700,17 +700,17 @@ public class InGameGUIcs : MonoBehaviour
 		// frame.
 		if (oldWeapon != Aventura.PlayerCharacter.CurrentWeapon || ScreenResolutionChanged)
 		{
-			switch (Aventura.PlayerCharacter.CurrentWeapon)
+			switch ((WeaponEnum)Aventura.PlayerCharacter.CurrentWeapon)
 			{
-				case 0:
+				case WeaponEnum.Viento:
 					imgCurrentWeapon = Aventura.VientoIcon;
 					imgCurrentWeapon.animationPosition = new Rect(middle - 60, 2, btnSize, btnSize);
 				break;
-				case 1:
+				case WeaponEnum.Fuego:
 					imgCurrentWeapon = Aventura.FuegoIcon;
 					imgCurrentWeapon.animationPosition = new Rect(middle, 2, btnSize, btnSize);
 				break;
-				case 2:
+				case WeaponEnum.Trueno:
 					imgCurrentWeapon = Aventura.TruenoIcon;
 					imgCurrentWeapon.animationPosition = new Rect(middle + 60, 2, btnSize, btnSize);
 				break;
@@ -725,17 +725,17 @@ public class InGameGUIcs : MonoBehaviour
 			}
 		}
 
-		switch (Aventura.PlayerCharacter.CurrentWeapon)
+		switch ((WeaponEnum)Aventura.PlayerCharacter.CurrentWeapon)
 		{
-			case 0:
+			case WeaponEnum.Viento:
 				GUI.DrawTexture(new Rect(middle, 2, btnSize, btnSize), imgInactiveWeapon2);
 				GUI.DrawTexture(new Rect(middle + 60, 2, btnSize, btnSize), imgInactiveWeapon3);
 			break;
-			case 1:
+			case WeaponEnum.Fuego:
 				GUI.DrawTexture(new Rect(middle - 60, 2, btnSize, btnSize), imgInactiveWeapon1);
 				GUI.DrawTexture(new Rect(middle + 60, 2, btnSize, btnSize), imgInactiveWeapon3);
 			break;
-			case 2:
+			case WeaponEnum.Trueno:
 				GUI.DrawTexture(new Rect(middle - 60, 2, btnSize, btnSize), imgInactiveWeapon1);
 				GUI.DrawTexture(new Rect(middle, 2, btnSize, btnSize), imgInactiveWeapon2);
 			break;
@@ -1507,16 +1507,15 @@ public class InGameGUIcs : MonoBehaviour
 		// Calculate angle.
 		float dx = PlayerVector.x - EnemyVector.x;
 		float dy = PlayerVector.z - EnemyVector.z;
-		// 57.29578 converts radians to degrees and 0.0174532925 converts degrees to radians. Atan2
-		// takes (dx, dz), so the angle is measured from the z axis.
-		float angle = Mathf.Atan2 (dx, dy) * 57.29578f;
+		// Atan2 takes (dx, dz), so the angle is measured from the z axis.
+		float angle = Mathf.Atan2 (dx, dy) * Mathf.Rad2Deg;
 		
 		// Adjust angle with player's direction.
 		angle = angle - 90 - 180 - PlayerInstance.transform.eulerAngles.y;
 		
 		// Calculate positions from angle.
-		float x = range * Mathf.Cos (angle * 0.0174532925f);
-		float y = range * Mathf.Sin (angle * 0.0174532925f);
+		float x = range * Mathf.Cos (angle * Mathf.Deg2Rad);
+		float y = range * Mathf.Sin (angle * Mathf.Deg2Rad);
 		
 		// Adjust position for radar scale.
 		x *= RadarScale;

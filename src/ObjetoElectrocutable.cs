@@ -21,7 +21,7 @@ public class ObjetoElectrocutable : MonoBehaviour {
 	/// </summary>
 	public void OnHit(BulletHitInfo rayAndHit)
 	{
-		if(rayAndHit.weaponId==2)//Assume 2 = spell electrico
+		if(rayAndHit.weaponId==(int)WeaponEnum.Trueno)//Assume 2 = spell electrico
 		{
 			// The bolt rays only hit colliders on the WorldSpawn layer.
 			LayerMask mask=1 << LayerMask.NameToLayer("WorldSpawn");

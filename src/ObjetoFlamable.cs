@@ -14,7 +14,7 @@ public class ObjetoFlamable : MonoBehaviour {
 	
 	public void OnHit(BulletHitInfo rayAndHit)
 	{
-		if(rayAndHit.weaponId==1)//Assume 1 = spell de fuego y que este objeto reacciona unicamente a fuego
+		if(rayAndHit.weaponId==(int)WeaponEnum.Fuego)//Assume 1 = spell de fuego y que este objeto reacciona unicamente a fuego
 		{
 			// FlameSpawnPosition is used as a world position, not as one relative to this object.
 			FlameInstance = Instantiate(FlamesTemplate,FlameSpawnPosition,Quaternion.Euler(FlameSpawnEulerAngles))as GameObject;

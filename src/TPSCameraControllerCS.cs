@@ -206,7 +206,7 @@ public class TPSCameraControllerCS : MonoBehaviour
 				LateUpdateMode1();
 				break;
 			//Mode for Jak&Dexter Camera
-			case 2:
+			case _Modes.Platform:
 				LateUpdateMode2();
 				break;
 			//Sally camera Mode

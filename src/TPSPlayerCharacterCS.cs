@@ -462,14 +462,14 @@ public class TPSPlayerCharacterCS : MonoBehaviour {
 			}
 		}
 		if (Input.GetButton("SelectWeapon1")) {
-	        Aventura.PlayerCharacter.CurrentWeapon = 0;
+	        Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Viento;
 		}
 		if (Input.GetButton("SelectWeapon2")) {
-	        Aventura.PlayerCharacter.CurrentWeapon = 1;
+	        Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Fuego;
 		}		
         if (Input.GetButton("SelectWeapon3"))
         {
-            Aventura.PlayerCharacter.CurrentWeapon = 2;
+            Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Trueno;
         }
 
         // Gravity is added every frame to the stored direction, so vertical speed builds while
@@ -578,15 +578,15 @@ public class TPSPlayerCharacterCS : MonoBehaviour {
 
         if (Input.GetButton("SelectWeapon1"))
         {
-            Aventura.PlayerCharacter.CurrentWeapon = 0;
+            Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Viento;
         }
         if (Input.GetButton("SelectWeapon2"))
         {
-            Aventura.PlayerCharacter.CurrentWeapon = 1;
+            Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Fuego;
         }
         if (Input.GetButton("SelectWeapon3"))
         {
-            Aventura.PlayerCharacter.CurrentWeapon = 2;
+            Aventura.PlayerCharacter.CurrentWeapon = (int)WeaponEnum.Trueno;
         }
 	}
 
