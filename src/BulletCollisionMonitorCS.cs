@@ -26,14 +26,14 @@ public class BulletCollisionMonitorCS : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter ( Collider other  ){
 		if( shooter == null){
-			//Bullet inv치lida
+			//Bullet inválida
 			Destroy( gameObject);
 			return;
 		}
 		
 		// Tags act as teams, so a shot never harms anything carrying its shooter's tag.
 		if( other.tag==shooter.tag){
-			//proyectil y objetivo ser치n del mismo equipo
+			//proyectil y objetivo serán del mismo equipo
 			return;
 		}
         // Objects on the Ignore Raycast layer neither stop the shot nor spawn an impact effect.

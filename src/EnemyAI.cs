@@ -593,7 +593,7 @@ public class EnemyAI : MonoBehaviour
 
 	#region Eventos
 	/// <summary>
-	/// Evento llamado al recibir Daňo
+	/// Evento llamado al recibir Daño
 	/// </summary>
 	/// <param name='rayAndHit'>bala acertando con el</param>
 	private void OnHit (BulletHitInfo rayAndHit)
