@@ -1265,8 +1265,6 @@ public class InGameGUIcs : MonoBehaviour
 				
 				AddControl(ref intTabIndex, btnPrefix);
 
-				recPos.y = recPos.y;
-				
 				if (GUI.Button(recPos, string.Empty, GUI.skin.GetStyle("ButtonPlay"))) 
 				{
 					bStartNewGame = true;
